@@ -202,7 +202,7 @@ public class Airplane : MonoBehaviour {
 		
 		PlaySound(takeOffSound, false);
 		if(IsHelicopter) {
-		    _heliRotor.StartAnim(_up: false);
+		    _heliRotor.StartAnim(instant: false);
 		    // The rotor must reach full speed before the helicopter lifts off.
 		    yield return new WaitWhile(() => !_heliRotor.IsFullRotated);
 		}
@@ -228,7 +228,7 @@ public class Airplane : MonoBehaviour {
 		//Tab position
 		//Need wait until a lane be free, but don't punish the player for that
 		if (IsHelicopter) {
-		    _heliRotor.StartAnim(_up: true);
+		    _heliRotor.StartAnim(instant: true);
 			nodesInPath.Clear();
 		    nodesInPath.Add(GameObject.Find("Nodes/heli_spawn").GetExistingComponent<Node>());
 		    nodesInPath.Add(GameObject.Find("Nodes/330").GetExistingComponent<Node>());

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.UI;
 
 
 public class HUD : MonoBehaviour {
