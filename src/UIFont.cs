@@ -1,0 +1,3 @@
+// A font asset; UITextRenderer keeps it, LocalizationUITextClient compares it.
+public class UIFont : UnityEngine.Object {
+}
