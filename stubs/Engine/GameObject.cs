@@ -48,7 +48,10 @@ namespace UnityEngine {
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
-            if (c is MonoBehaviour m && !isAsset) Host.behaviours.Add(m);
+            if (c is MonoBehaviour m) {
+                Defaults(m);
+                if (!isAsset) Host.behaviours.Add(m);
+            }
             return c;
         }
 

@@ -100,6 +100,8 @@ namespace UnityEngine {
             Application.platform = RuntimePlatform.WindowsPlayer;
             Application.systemLanguage = SystemLanguage.English;
             Input.ResetState();
+            Social.ResetState();
+            PlayGameServices.ResetState();
         }
 
         internal static AsyncOperation QueueLoad(string name, bool additive) {

@@ -92,6 +92,18 @@ namespace UnityEngine {
                     f.SetValue(dst, CopyValue(f.GetValue(src), map));
         }
 
+        // Unity's serializer leaves no serialized string, array, list or serializable class of a script null.
+        internal static void Defaults(MonoBehaviour m) {
+            for (var t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (f.IsInitOnly || f.GetValue(m) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType)) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(m, "");
+                    else if (ft.IsArray) f.SetValue(m, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (!typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType) f.SetValue(m, Activator.CreateInstance(ft, true));
+                }
+        }
+
         static bool Serializable(Type t) {
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
