@@ -26,7 +26,7 @@ public static partial class Scenes
 	static partial void RegisterOldMenu();
 	static partial void AddAchievements(GameObject holder);
 
-	/// <summary>Device suffix, stats, the kept achievements, then the loading screen on to the menu.</summary>
+	/// <summary>Device suffix, stats, the kept achievements with the debug GUI, then the loading screen on to the menu.</summary>
 	static void StartUp()
 	{
 		var init = Make.Obj("Init", null);
@@ -37,6 +37,8 @@ public static partial class Scenes
 		var achievements = Make.Obj("Achivements", null);
 		achievements.tag = "Achivement";
 		AddAchievements(achievements);
+		achievements.AddComponent<GOHelp>();
+		init.AddComponent<PlayerPrefsClear>();
 		Loading("Menu");
 	}
 

@@ -4,12 +4,12 @@ using UnityEngine;
 /// <summary>Starts the example's scenes on a clean engine, with prefs in a file of the test's own.</summary>
 static class World
 {
-	public static void Start(string scene)
+	public static void Start(string scene, int width = 1024, int height = 768)
 	{
 		Host.Reset();
 		Host.PlayerPrefsPath = Path.GetTempFileName();
-		Screen.width = 1024;
-		Screen.height = 768;
+		Screen.width = width;
+		Screen.height = height;
 		UnityEngine.Random.InitState(1);
 		Node.allTargetNodes = null;
 		Stats.Reset();

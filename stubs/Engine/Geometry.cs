@@ -32,11 +32,11 @@ namespace UnityEngine {
             p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 
         public void Encapsulate(Vector3 p) {
-            Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
+            Vector3 lo = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+            Vector3 hi = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
             center = (lo + hi) * 0.5f;
             extents = (hi - lo) * 0.5f;
         }
-        public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
 
         public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 
