@@ -39,16 +39,18 @@ public static partial class Scenes
 		AddAchievements(achievements);
 		achievements.AddComponent<GOHelp>();
 		init.AddComponent<PlayerPrefsClear>();
-		Loading("Menu");
+		Loading("Menu", true);
 	}
 
-	/// <summary>A loading screen: nine spinning balls, then the scene by name.</summary>
-	static void Loading(string scene)
+	/// <summary>A loading screen: nine balls, then the scene by name. Only the start-up's Loader runs: it clears
+	/// Game.isPlaying and finishedGame, which the game's Continue and the menu's game-over screen read after a loader.</summary>
+	static void Loading(string scene, bool startUp = false)
 	{
 		var camera = Make.Obj("LoaderCamera", null, new Vector3(0, 0, -10));
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		var loader = Make.Obj("Loader", null).AddComponent<Loader>();
+		loader.enabled = startUp;
 		loader.loadingTime = 1;
 		loader.loadingBalls = new GameObject[9];
 		loader.textures = new Texture[9];

@@ -12,8 +12,8 @@ public class GameServicesController : MonoBehaviour {
     }
 
     void Start() {
-        // The Android service is chosen on every platform.
-        currentGameServices = androidGameServices;
+        // Game Center on the iPhone player, the Android service elsewhere.
+        currentGameServices = Application.platform == RuntimePlatform.IPhonePlayer ? iosGameServices : androidGameServices;
         currentGameServices.Init();
         gsButton.onClicked += OnGSButtonClicked;
     }
