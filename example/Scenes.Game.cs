@@ -8,7 +8,7 @@ using UnityEngine;
 /// "50"), runway B along z = 8 (landing east to west, "621" to "381"; take-off "390" to "371"),
 /// taxiways at z = -4 and z = 4 joined at x = -8 and x = 8, stands S1 (ramp) to S8 between them (eight, so
 /// that ten planes can be pending for the lap bonus), the service node SV1, the helicopter pad "330", and a
-/// vehicle road along z = 0 from the west depot to the east depot.
+/// two-lane vehicle road along z = 0 from the west depot to the east depot.
 /// </summary>
 public static partial class Scenes
 {
@@ -91,22 +91,34 @@ public static partial class Scenes
 		counter.nodes = new[] { "S1", "S2", "S3", "S4", "S5", "S6", "S7", "S8", "SV1" }.Select(n => p[n]).ToArray();
 		game.spawm = Make.Obj("Spawn", null, new Vector3(0, 0, -14)).transform;
 
-		// The vehicle graph: the road along z = 0 past every stand ("V" + stand beside it), spurs to the service
-		// node and the pad, and the depots at both ends.
+		// The vehicle graph: two one-way lanes along z = 0 (eastbound LS0-LS9 at z = -0.6, westbound LN0-LN9 at
+		// z = 0.6), "V" + stand between them beside its stand and joined to both (a vehicle turns in from one lane
+		// and out onto the other), spurs to the service node and the pad, and the depots: the west spawns feed the
+		// eastbound lane and the west ends take the westbound one, the east depot the other way round.
 		var roads = Make.Obj("VNodes", null).transform;
 		game.vGraph = roads;
 		var v = new Dictionary<string, Node>();
-		foreach (var n in new (string, float, float)[] {
-				("JW", -10.5f, 0), ("VS1", -7, 0), ("VS5", -5, 0), ("VS2", -3, 0), ("VS6", -1, 0), ("J0", 0, 0), ("VS3", 1, 0),
-				("VS7", 3, 0), ("VS4", 5, 0), ("VS8", 7, 0), ("JE", 10.5f, 0), ("VSV1", 1.2f, -5.5f), ("V330", 1.2f, 5.5f),
-				("BusSpawn01", 12, -0.8f), ("BusEnd01", 12, 0.8f), ("LuggageSpawn", 11.5f, -2), ("LuggageEnd", 11.5f, 2),
-				("CargoSpawn", 12.5f, -3), ("CargoEnd", 12.5f, 3), ("BusSpawn02", -12, -0.8f), ("BusEnd02", -12, 0.8f),
-				("ServiceSpawn", -11.5f, -2), ("ServiceEnd", -11.5f, 2), ("FoodSpawn", -12.5f, -3), ("FoodEnd", -12.5f, 3) })
+		float[] laneX = { -10, -7, -5, -3, -1, 1, 3, 5, 7, 10 };
+		string[] stops = { null, "VS1", "VS5", "VS2", "VS6", "VS3", "VS7", "VS4", "VS8", null };
+		foreach (var n in new (string, float, float)[] { ("VSV1", 1.2f, -5.5f), ("V330", 1.2f, 5.5f),
+				("BusSpawn02", -12, -0.8f), ("ServiceSpawn", -11.5f, -2), ("FoodSpawn", -12.5f, -3),
+				("BusEnd02", -12, 0.8f), ("ServiceEnd", -11.5f, 2), ("FoodEnd", -12.5f, 3),
+				("BusSpawn01", 12, 0.8f), ("LuggageSpawn", 11.5f, 2), ("CargoSpawn", 12.5f, 3),
+				("BusEnd01", 12, -0.8f), ("LuggageEnd", 11.5f, -2), ("CargoEnd", 12.5f, -3) })
 			v[n.Item1] = Make.Obj(n.Item1, roads, new Vector3(n.Item2, 0, n.Item3)).AddComponent<VNode>();
-		Link(v, "JW", "VS1", "VS5", "VS2", "VS6", "J0", "VS3", "VS7", "VS4", "VS8", "JE");
-		Link(v, "VSV1", "J0", "V330");
-		foreach (string end in new[] { "BusSpawn01", "BusEnd01", "LuggageSpawn", "LuggageEnd", "CargoSpawn", "CargoEnd" }) Link(v, end, "JE");
-		foreach (string end in new[] { "BusSpawn02", "BusEnd02", "ServiceSpawn", "ServiceEnd", "FoodSpawn", "FoodEnd" }) Link(v, end, "JW");
+		for (int i = 0; i < laneX.Length; i++) {
+			v["LS" + i] = Make.Obj("LS" + i, roads, new Vector3(laneX[i], 0, -0.6f)).AddComponent<VNode>();
+			v["LN" + i] = Make.Obj("LN" + i, roads, new Vector3(laneX[i], 0, 0.6f)).AddComponent<VNode>();
+			if (i > 0) { Link(v, "LS" + (i - 1), "LS" + i); Link(v, "LN" + (i - 1), "LN" + i); }
+			if (stops[i] == null) continue;
+			v[stops[i]] = Make.Obj(stops[i], roads, new Vector3(laneX[i], 0, 0)).AddComponent<VNode>();
+			Link(v, "LS" + i, stops[i], "LN" + i);
+		}
+		Link(v, "LS5", "VSV1", "LN5"); Link(v, "LS4", "V330", "LN4");
+		foreach (string end in new[] { "BusSpawn02", "ServiceSpawn", "FoodSpawn" }) Link(v, end, "LS0");
+		foreach (string end in new[] { "BusEnd02", "ServiceEnd", "FoodEnd" }) Link(v, end, "LN0");
+		foreach (string end in new[] { "BusSpawn01", "LuggageSpawn", "CargoSpawn" }) Link(v, end, "LN9");
+		foreach (string end in new[] { "BusEnd01", "LuggageEnd", "CargoEnd" }) Link(v, end, "LS9");
 
 		// Weather: the field's blend material, the snow storm and a snow truck on each runway.
 		var field = Make.Quad("Field", null, new Vector3(0, -0.5f, 0));

@@ -43,13 +43,12 @@ public class GameJobsTests
 		return plane;
 	}
 
-	/// <summary>Selects the plane and presses the action button the bar shows (and that size in its menu).</summary>
-	static void Press(Airplane plane, string button, int size = 0)
+	/// <summary>Selects the plane and presses the action button the bar shows for it.</summary>
+	static void Press(Airplane plane, string button)
 	{
 		Program.Click(plane.gameObject);
 		Assert.True(Shown("ActionBar/" + button));
 		World.Click(button);
-		if (size > 0) World.Click(button.Replace("Button", "Menu").Replace("Package", "Cargo") + "/Size" + size);
 	}
 
 	static Vector3 FlyOff(Airplane plane)
@@ -116,6 +115,7 @@ public class GameJobsTests
 		plane.actionList = Queue(A.Atention, A.Bus, A.Atention, A.Bags, A.Ready, A.TakeOff);
 		Press(plane, "BusButton");
 		Assert.True(Shown("BusMenu/Size3"));
+		Assert.True(G.secondsWithoutMistakes > 5);
 		World.Click("BusMenu/Size" + (plane.size % 3 + 1));
 		Host.Step();
 		Assert.True(Shown("ActionBar/BusMenuError"));
@@ -322,8 +322,9 @@ public class GameJobsTests
 		NoSpawns();
 		var one = Car("1");
 		var two = Car("2");
-		one.StartCoroutine(one.MoveV("BusSpawn02", "VS4", false, false));
-		two.StartCoroutine(two.MoveV("BusSpawn01", "VS1", false, false));
+		// Head-on along the eastbound lane.
+		one.StartCoroutine(one.MoveV("LS1", "LS7", false, false));
+		two.StartCoroutine(two.MoveV("LS7", "LS1", false, false));
 		Assert.True(Until(() => one.impactedVehicle == "2" && two.impactedVehicle == "1", 20));
 		// The greater name drives on through the standoff; the other waits its half second.
 		Vector3 held = one.transform.position, going = two.transform.position;
@@ -331,8 +332,8 @@ public class GameJobsTests
 		Assert.Equal(held, one.transform.position);
 		Assert.NotEqual(going, two.transform.position);
 		Assert.True(Until(() => !one.moving && !two.moving, 20));
-		Assert.True((one.transform.position - GameObject.Find("VS4").transform.position).magnitude < 0.5f);
-		Assert.True((two.transform.position - GameObject.Find("VS1").transform.position).magnitude < 0.5f);
+		Assert.True((one.transform.position - GameObject.Find("LS7").transform.position).magnitude < 0.5f);
+		Assert.True((two.transform.position - GameObject.Find("LS1").transform.position).magnitude < 0.5f);
 	}
 
 	static Vehicle Car(string name)

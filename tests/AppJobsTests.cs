@@ -1,0 +1,87 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 24 to 27: start-up, the debug GUIs, FingerGod's routing and the scene dressing.</summary>
+public class AppJobsTests
+{
+	[Fact]
+	public void StartUpPicksTheDeviceSuffixAndGoesOnToTheMenuKeepingTheAchievements()
+	{
+		World.Start(Scenes.START, 1136, 640);
+		Assert.Equal("iPhone_", Game.deviceSuffix);
+		Host.Run(0.5f);
+		Assert.NotNull(Object.FindObjectOfType(typeof(NewMenu)));
+		Assert.Null(GameObject.Find("Loader"));
+		Assert.NotEmpty(GameObject.FindGameObjectWithTag("Achivement").GetComponents<Achivement>());
+
+		World.Start(Scenes.START);
+		Assert.Equal("iPad_", Game.deviceSuffix);
+	}
+
+	[Fact]
+	public void DebugGuisEndTheGameCompleteAnAchievementAndClearThePrefs()
+	{
+		World.Start(Scenes.START);
+		Host.LoadScene("iPad_Game");
+		Host.Step();
+		PlayerPrefs.SetInt("HighScore", 5);
+		Host.ClickGuiButton("Clear Stats");
+		Host.Step();
+		Assert.False(PlayerPrefs.HasKey("HighScore"));
+
+		Host.ClickGuiButton("DO BUG!!!!!!11111");
+		Host.Step();
+		var first = GameObject.FindGameObjectWithTag("Achivement").GetComponent<Achivement>();
+		Assert.True(first.complete);
+		Host.ClickGuiButton("RESET");
+		Host.Step();
+		Assert.False(first.complete);
+
+		Host.ClickGuiButton("GAMEOVER!!!!!!");
+		Host.Run(0.5f);
+		Assert.True(Game.instance.gameOver);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void FingerGodSendsTheReleaseOnlyOverThePressedObject()
+	{
+		World.Start("iPad_Game");
+		var button = Program.Find("MenuButton", 0);
+		Program.Drag(button, new Vector2(300, 0));
+		Host.Run(0.2f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Object.FindObjectOfType(typeof(NewMenu)));
+
+		Program.Click(button);
+		Host.Run(0.2f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(Object.FindObjectOfType(typeof(NewMenu)));
+	}
+
+	[Fact]
+	public void SceneDressingMovesAndHidesAsTheScriptsSay()
+	{
+		World.Start("iPad_Game");
+		var radar = GameObject.Find("Radar").transform;
+		var flag = GameObject.Find("Flag").transform;
+		var flagStart = flag.localRotation;
+		var sprites = GameObject.Find("Sprites").transform;
+		Host.Run(3);
+
+		Assert.Null(GameObject.Find("TouchHint"));
+		Assert.Equal(new Vector3(3, 0, 9.3f), ((HUD)Object.FindObjectOfType(typeof(HUD))).a380Text.transform.localPosition);
+		Assert.NotEqual(Quaternion.identity, radar.rotation);
+		Assert.NotEqual(flagStart, flag.localRotation);
+		int shown = 0;
+		foreach (Transform sprite in sprites) if (sprite.gameObject.activeSelf) shown++;
+		Assert.Equal(1, shown);
+		float cone = GameObject.Find("WindCone").transform.eulerAngles.y;
+		Assert.True(cone <= 5 || cone >= 355);
+
+		var plane = ((Airplane)Object.FindObjectOfType(typeof(Airplane))).transform;
+		var shadow = plane.GetComponentInChildren<Shadow>().transform;
+		var away = (plane.position - GameObject.Find("Sun").transform.position).normalized * 0.25f;
+		Assert.True(Vector3.Distance(plane.position + away, shadow.position) < 1e-3f);
+	}
+}
