@@ -19,7 +19,7 @@ public static class Program
 		Host.PlayerPrefsPath = "PlayerPrefs.txt";
 		Scenes.Register();
 		Host.LoadScene(args.Length > 0 ? args[0] : Scenes.START);
-		Host.Step();
+		Host.Run(0.2f);
 		string line;
 		while ((line = Console.ReadLine()) != null && Run(line)) { }
 		Host.Stop();
@@ -105,6 +105,8 @@ public static class Program
 			Host.Step();
 		}
 		Host.SetMouse(start + offset, false);
+		Host.Step();
+		// One more frame, so that what the release loaded has started.
 		Host.Step();
 	}
 

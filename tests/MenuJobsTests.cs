@@ -241,7 +241,7 @@ public class MenuJobsTests
 
 		Program.Drag(Obj("List"), new Vector2(0, 60));
 		float dragged = items.localPosition.y;
-		Assert.InRange(dragged, 59, 73);
+		Assert.InRange(dragged, 59, 90);
 		Host.Run(2);
 		Assert.True(items.localPosition.y > dragged + 50, "the list coasts on after the release");
 		Assert.True(uv("Row1").y > 0.34f);

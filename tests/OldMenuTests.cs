@@ -40,7 +40,7 @@ public class OldMenuTests
 		World.Click("NoviceLevelButton");
 		Assert.Equal(Game.Level.easy, Game.gameLevel);
 		Assert.True(Game.isPlaying);
-		Assert.NotNull(Find<SceneLoader>());
+		Assert.NotNull(Find<Game>());
 		Assert.Null(Find<Menu>());
 		Game.isPlaying = false;
 		Game.gameLevel = Game.Level.hard;

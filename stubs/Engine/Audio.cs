@@ -11,7 +11,6 @@ namespace UnityEngine {
         public bool isPlaying => playing && enabled && gameObject.activeInHierarchy;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 

@@ -56,7 +56,6 @@ namespace UnityEngine {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = new Vector2(1, 1);
 
         public Material() { }
         public Material(Material source) {
@@ -65,7 +64,6 @@ namespace UnityEngine {
             textures = new Dictionary<string, Texture>(source.textures);
             colors = new Dictionary<string, Color>(source.colors);
             mainTextureOffset = source.mainTextureOffset;
-            mainTextureScale = source.mainTextureScale;
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
