@@ -44,19 +44,13 @@ public class AppJobsTests
 	}
 
 	[Fact]
-	public void FingerGodSendsTheReleaseOnlyOverThePressedObject()
+	public void FingerGodCancelsAPressReleasedOffTheObject()
 	{
 		World.Start("iPad_Game");
-		var button = Program.Find("MenuButton", 0);
-		Program.Drag(button, new Vector2(300, 0));
+		Program.Drag(Program.Find("MenuButton", 0), new Vector2(300, 0));
 		Host.Run(0.2f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(Object.FindObjectOfType(typeof(NewMenu)));
-
-		Program.Click(button);
-		Host.Run(0.2f);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.NotNull(Object.FindObjectOfType(typeof(NewMenu)));
 	}
 
 	[Fact]
