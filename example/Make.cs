@@ -48,9 +48,4 @@ public static class Make
 	{
 		return new AudioClip { name = name };
 	}
-
-	public static T Add<T>(GameObject g) where T : Component
-	{
-		return g.AddComponent<T>();
-	}
 }

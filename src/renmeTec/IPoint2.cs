@@ -18,9 +18,5 @@ namespace renmeTec {
         public static IPoint2 operator -(IPoint2 a, IPoint2 b) {
             return new IPoint2(a.x - b.x, a.y - b.y);
         }
-
-        public override string ToString() {
-            return "(" + x + ", " + y + ")";
-        }
     }
 }

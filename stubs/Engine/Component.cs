@@ -47,14 +47,6 @@ namespace UnityEngine {
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine) {
-            if (routine != null) routine.done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (var r in routines) if (r.routine == routine) r.done = true;
-        }
-
         public void StopAllCoroutines() {
             foreach (var r in routines) r.done = true;
             routines.Clear();

@@ -13,7 +13,6 @@ namespace UnityEngine {
         public float xMax => x + width;
         public float yMin => y;
         public float yMax => y + height;
-        public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains((Vector2)p);
@@ -37,8 +36,6 @@ namespace UnityEngine {
             center = (lo + hi) * 0.5f;
             extents = (hi - lo) * 0.5f;
         }
-
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 
         // Slab method; distance is where the ray enters the box (0 when it starts inside).
         public bool IntersectRay(Ray ray, out float distance) {
@@ -74,7 +71,6 @@ namespace UnityEngine {
         public float distance;
 
         public Plane(Vector3 inNormal, float d) { normal = inNormal.normalized; distance = d; }
-        public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
 
         // Points p with Dot(normal, p) + distance == 0; enter is the ray distance to the plane.
         public bool Raycast(Ray ray, out float enter) {
