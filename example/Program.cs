@@ -1,5 +1,6 @@
-// The host's part: registers the scenes and resources, starts a scene, steps the frames and passes typed
-// commands on as the user's input. One command a line:
+// The host's part: sets the device, registers the scenes and resources, starts a scene, steps the frames and
+// passes typed commands on as the user's input. Its command line: [--platform NAME] [--screen WxH]
+// [--language NAME] [SCENE]. Then one command a line (a mistyped one prints an error and the run goes on):
 //   click NAME [N]    press and release the mouse over the N-th (from 0) active object of that name or path
 //   drag NAME DX DY   press over it, move the mouse by DX, DY screen pixels, release
 //   scroll DY         turn the mouse wheel
@@ -17,12 +18,44 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Host.PlayerPrefsPath = "PlayerPrefs.txt";
-		Scenes.Register();
-		Host.LoadScene(args.Length > 0 ? args[0] : Scenes.START);
+		Host.LoadScene(Configure(args));
 		Host.Run(0.2f);
 		string line;
-		while ((line = Console.ReadLine()) != null && Run(line)) { }
+		while ((line = Console.ReadLine()) != null) {
+			try {
+				if (!Run(line)) break;
+			} catch (Exception e) {
+				Console.WriteLine("error: " + e.Message);
+			}
+		}
 		Host.Stop();
+	}
+
+	/// <summary>Sets the device as the engine would (a RuntimePlatform name, the screen's size, a SystemLanguage
+	/// name) and registers the scenes; returns the scene to start, the start-up scene unless one is named.</summary>
+	public static string Configure(params string[] args)
+	{
+		string scene = Scenes.START;
+		for (int i = 0; i < args.Length; i++) {
+			switch (args[i]) {
+			case "--platform":
+				Application.platform = Enum.Parse<RuntimePlatform>(args[++i]);
+				break;
+			case "--screen":
+				var size = args[++i].Split('x');
+				Screen.width = int.Parse(size[0]);
+				Screen.height = int.Parse(size[1]);
+				break;
+			case "--language":
+				Application.systemLanguage = Enum.Parse<SystemLanguage>(args[++i]);
+				break;
+			default:
+				scene = args[i];
+				break;
+			}
+		}
+		Scenes.Register();
+		return scene;
 	}
 
 	/// <summary>Runs one command; false on quit.</summary>
@@ -66,11 +99,11 @@ public static class Program
 		return float.Parse(word, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The index-th active object whose name or path ends with the given name.</summary>
+	/// <summary>The index-th active object whose name or path (whole from the root, or its end) is the given name.</summary>
 	public static GameObject Find(string name, int index)
 	{
 		var found = ((Transform[])UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-			.Where(t => t.name == name || Path(t).EndsWith("/" + name)).Select(t => t.gameObject).ToArray();
+			.Where(t => ("/" + Path(t)).EndsWith("/" + name)).Select(t => t.gameObject).ToArray();
 		if (index >= found.Length) throw new ArgumentException("no active object " + name + " #" + index);
 		return found[index];
 	}

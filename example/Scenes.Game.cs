@@ -20,14 +20,15 @@ public static partial class Scenes
 	{
 		Host.RegisterScene("iPad_Game", GameScene);
 		Host.RegisterScene("iPhone_Game", GameScene);
-		foreach (string suffix in new[] { "iPad_", "iPhone_" }) {
+		// Game.GetResourceByName takes the Mobile folder on the iPhone and Android players, the Desktop one elsewhere.
+		foreach (string folder in new[] { "Desktop/iPad_", "Desktop/iPhone_", "Mobile/iPad_", "Mobile/iPhone_" }) {
 			for (int i = 0; i < PLANES.Length; i++) {
 				int k = i;
-				Host.RegisterResource("Desktop/" + suffix + "Plane" + PLANES[k], () => Plane("Plane" + PLANES[k], PLANE_SIZES[k], PLANES[k] == "H"));
+				Host.RegisterResource(folder + "Plane" + PLANES[k], () => Plane("Plane" + PLANES[k], PLANE_SIZES[k], PLANES[k] == "H"));
 			}
 			foreach (string name in VEHICLES) {
 				string n = name;
-				Host.RegisterResource("Desktop/" + suffix + n, () => n.StartsWith("Cargo") ? Train(n) : n == "DeIcer" ? DeIcer() : Car(n, null).gameObject);
+				Host.RegisterResource(folder + n, () => n.StartsWith("Cargo") ? Train(n) : n == "DeIcer" ? DeIcer() : Car(n, null).gameObject);
 			}
 		}
 	}
@@ -150,6 +151,7 @@ public static partial class Scenes
 		hud.a380Text = Make.Text("A380Text", hudObject.transform, new Vector3(4, 0, 9.3f), "");
 		hud.a380Text.gameObject.AddComponent<NewPosInDesctop>().DCposition = new Vector3(3, 0, 9.3f);
 		hud.menuButton = ButtonAt("MenuButton", hudObject.transform, new Vector3(12, 0, 9.3f), hudObject);
+		Banner(hudObject.transform, new Vector3(0, 0, 7));
 
 		// The action bar: one action button at a time, the size menus beside it and their error marks.
 		var barObject = Make.Obj("ActionBar", null, new Vector3(-2, 5, -9.3f));
@@ -168,7 +170,8 @@ public static partial class Scenes
 		bar.mealMenu = SizeMenu("MealMenu", bar, out bar.mealSizes, out bar.mealErrorMark);
 		bar.gasMenu = SizeMenu("GasMenu", bar, out bar.gasSizes, out bar.gasErrorMark);
 
-		// Sun, night lights and scene dressing.
+		// Sun, night lights and scene dressing. The day's ambient is full: the night fades it to 0.2 and back.
+		RenderSettings.ambientLight = Color.white;
 		Make.Obj("Sun", null, new Vector3(-20, 30, 20)).AddComponent<Light>();
 		var lights = Make.Obj("Lights", null);
 		lights.AddComponent<LightEnvironmentObserver>();

@@ -11,7 +11,8 @@ public static partial class Scenes
 	public const string MENU = "iPad_Menu";
 
 	/// <summary>The achievements, one of each kind: English and Russian names; the id is "ach" + number (from 1),
-	/// which the banner takes its icon by, the Google Play id "CgkI" + the id.</summary>
+	/// which the banner takes its icon by, the Google Play id "CgkI" + the id. As the Google Play console holds
+	/// them, each is put into the Google Play stand-in too, a counted one with its count as steps.</summary>
 	public static readonly string[,] achievementNames = {
 		{ "Long day", "Долгий день" }, { "Giant", "Гигант" }, { "Mechanic", "Механик" }, { "Dispatcher", "Диспетчер" },
 		{ "No mistakes", "Без ошибок" }, { "Busy apron", "Полный перрон" }, { "Rush hour", "Час пик" },
@@ -19,30 +20,31 @@ public static partial class Scenes
 
 	static partial void AddAchievements(GameObject holder)
 	{
-		Achievement<GameLengthAchivement>(holder, 1).targetTime = 3;
-		Achievement<A380Landed>(holder, 2).count = 1;
-		Achievement<AircraftRepaired>(holder, 3).count = 1;
-		Achievement<AircraftsSentOff>(holder, 4).count = 2;
-		Achievement<NoMistakesInService>(holder, 5).targetTime = 2;
-		Achievement<LandedCount>(holder, 6).targetCount = 3;
-		var rush = Achievement<ServicePerTime>(holder, 7);
+		Achievement<GameLengthAchivement>(holder, 1, 0).targetTime = 3;
+		Achievement<A380Landed>(holder, 2, 1).count = 1;
+		Achievement<AircraftRepaired>(holder, 3, 1).count = 1;
+		Achievement<AircraftsSentOff>(holder, 4, 2).count = 2;
+		Achievement<NoMistakesInService>(holder, 5, 0).targetTime = 2;
+		Achievement<LandedCount>(holder, 6, 3).targetCount = 3;
+		var rush = Achievement<ServicePerTime>(holder, 7, 0);
 		rush.servicedCount = 3;
 		rush.servicedTime = 60;
-		var veteran = Achievement<SucessGameCounter>(holder, 8);
+		var veteran = Achievement<SucessGameCounter>(holder, 8, 2);
 		veteran.successGameLength = 2;
 		veteran.targetGameCount = 2;
-		var storm = Achievement<SurviveWeather>(holder, 9);
+		var storm = Achievement<SurviveWeather>(holder, 9, 1);
 		storm.count = 1;
 		storm.surviveWinter = storm.surviveNight = true;
 	}
 
-	static T Achievement<T>(GameObject holder, int number) where T : Achivement
+	static T Achievement<T>(GameObject holder, int number, int steps) where T : Achivement
 	{
 		var a = holder.AddComponent<T>();
 		a.id = "ach" + number;
 		a.androidID = "CgkI" + a.id;
 		a.engName = achievementNames[number - 1, 0];
 		a.rusName = achievementNames[number - 1, 1];
+		PlayGameServices.AddAchievement(a.androidID, steps);
 		return a;
 	}
 
@@ -104,13 +106,7 @@ public static partial class Scenes
 		advert.closeButton = Button("AdvertClose", advert.transform, 320, 0, "Close");
 
 		// The banner subscribes in Start, before the services' Start can complete an achievement by a sync.
-		var banner = Make.Obj("Banner", t, new Vector3(150, 340, 0)).AddComponent<AchivementBanner>();
-		banner.layer = banner.gameObject.AddComponent<UILayer>();
-		banner.layer.size = new Vector2(500, 60);
-		banner.icon = Make.Quad("BannerIcon", banner.transform, new Vector3(-220, 0, 0)).GetComponent<Renderer>();
-		banner.text = Make.Text("BannerText", banner.transform, Vector3.zero, "");
-		banner.icons = new Texture[achievementNames.GetLength(0)];
-		for (int i = 0; i < banner.icons.Length; i++) banner.icons[i] = new Texture2D(64, 64) { name = "Icon" + (i + 1) };
+		Banner(t, new Vector3(150, 340, 0));
 
 		var services = Make.Obj("Services", t).AddComponent<GameServicesController>();
 		var gpgs = Make.Obj("GPGS", services.transform).AddComponent<AndroidGPGS>();
@@ -136,6 +132,18 @@ public static partial class Scenes
 		addicted.btn = services.gsButton;
 		addicted.soonBaner = hsParts.transform.Find("GSSoon").gameObject;
 		addicted.btn.enabled = false;
+	}
+
+	/// <summary>The achievement banner: its layer, the achievement's icon and name. The game scenes' HUD has one too.</summary>
+	static void Banner(Transform parent, Vector3 position)
+	{
+		var banner = Make.Obj("Banner", parent, position).AddComponent<AchivementBanner>();
+		banner.layer = banner.gameObject.AddComponent<UILayer>();
+		banner.layer.size = new Vector2(500, 60);
+		banner.icon = Make.Quad("BannerIcon", banner.transform, new Vector3(-220, 0, 0)).GetComponent<Renderer>();
+		banner.text = Make.Text("BannerText", banner.transform, Vector3.zero, "");
+		banner.icons = new Texture[achievementNames.GetLength(0)];
+		for (int i = 0; i < banner.icons.Length; i++) banner.icons[i] = new Texture2D(64, 64) { name = "Icon" + (i + 1) };
 	}
 
 	/// <summary>Settings: four sound toggles and the language toggle (each ToggleElement with its UIButton and a

@@ -42,21 +42,23 @@ public static partial class Scenes
 		Loading("Menu", true);
 	}
 
-	/// <summary>A loading screen: nine balls, then the scene by name. Only the start-up's Loader runs: it clears
-	/// Game.isPlaying and finishedGame, which the game's Continue and the menu's game-over screen read after a loader.</summary>
+	/// <summary>A loading screen, then the scene by name. Only the start-up's holds the Loader with its nine balls:
+	/// the Loader clears Game.isPlaying and finishedGame, which the game's Continue and the menu's game-over screen
+	/// read after the other loading screens.</summary>
 	static void Loading(string scene, bool startUp = false)
 	{
 		var camera = Make.Obj("LoaderCamera", null, new Vector3(0, 0, -10));
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
-		var loader = Make.Obj("Loader", null).AddComponent<Loader>();
-		loader.enabled = startUp;
-		loader.loadingTime = 1;
-		loader.loadingBalls = new GameObject[9];
-		loader.textures = new Texture[9];
-		for (int i = 0; i < 9; i++) {
-			loader.loadingBalls[i] = Make.Quad("Ball" + i, loader.transform, new Vector3(i - 4, 0, 0));
-			loader.textures[i] = new Texture2D(1, 1) { name = "Ball" + i };
+		if (startUp) {
+			var loader = Make.Obj("Loader", null).AddComponent<Loader>();
+			loader.loadingTime = 1;
+			loader.loadingBalls = new GameObject[9];
+			loader.textures = new Texture[9];
+			for (int i = 0; i < 9; i++) {
+				loader.loadingBalls[i] = Make.Quad("Ball" + i, loader.transform, new Vector3(i - 4, 0, 0));
+				loader.textures[i] = new Texture2D(1, 1) { name = "Ball" + i };
+			}
 		}
 		Make.Obj("Indicator", null).AddComponent<LoadingIndicator>().angle = 5;
 		Make.Obj("SceneLoader", null).AddComponent<SceneLoader>().scene = scene;

@@ -7,7 +7,7 @@ public class AppJobsTests
 	[Fact]
 	public void StartUpPicksTheDeviceSuffixAndGoesOnToTheMenuKeepingTheAchievements()
 	{
-		World.Start(Scenes.START, 1136, 640);
+		World.Start("--screen", "1136x640");
 		Assert.Equal("iPhone_", Game.deviceSuffix);
 		Host.Run(0.5f);
 		Assert.NotNull(Object.FindObjectOfType(typeof(NewMenu)));

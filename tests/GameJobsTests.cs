@@ -12,11 +12,11 @@ public class GameJobsTests
 {
 	static Game G => Game.instance;
 
-	/// <summary>The game scene at 10 frames a second, on the given level.</summary>
-	static void Play(Game.Level level = Game.Level.hard, string scene = "iPad_Game", int width = 1024, int height = 768)
+	/// <summary>The game scene at 10 frames a second, on the given level and platform.</summary>
+	static void Play(Game.Level level = Game.Level.hard, string platform = "WindowsPlayer")
 	{
 		Game.gameLevel = level;
-		World.Start(scene, width, height);
+		World.Start("--platform", platform, "iPad_Game");
 		Host.frameTime = 0.1f;
 	}
 
@@ -68,11 +68,11 @@ public class GameJobsTests
 		return f.GetValue(G);
 	}
 
-	[Theory, InlineData("iPad_Game", 1024, 768, "iPad_"), InlineData("iPhone_Game", 1280, 720, "iPhone_")]
-	public void Job01_PlanesLandOnRunwayAThenBAfterTheAlertAndWaitWithTheParkIcon(string scene, int width, int height, string suffix)
+	[Fact]
+	public void Job01_PlanesLandOnRunwayAThenBAfterTheAlertAndWaitWithTheParkIcon()
 	{
-		Play(Game.Level.hard, scene, width, height);
-		Assert.Equal(suffix, Game.deviceSuffix);
+		// On a phone's host the planes come from the Mobile resources.
+		Play(Game.Level.hard, "Android");
 		Assert.True(Until(() => Shown("AlertA/Alert"), 5));
 		Assert.DoesNotContain(Planes(), p => p.landed);
 		Assert.True(Until(() => At("71") != null, 15));

@@ -19,7 +19,7 @@ public class MenuJobsTests
 	/// <summary>The start-up scene, on to the menu, its Start run.</summary>
 	static void Menu(string prefs = null)
 	{
-		World.Start(Scenes.START, prefs: prefs);
+		World.StartKeeping(prefs ?? Path.GetTempFileName());
 		Host.Step();
 	}
 
@@ -263,25 +263,26 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void ACompletedAchievementIsKeptAndBanneredInTheCurrentLanguage()
+	public void AnAchievementCompletedInAGameIsBanneredInTheCurrentLanguageAndKept()
 	{
 		string prefs = Path.GetTempFileName();
 		Menu(prefs);
 		World.Click("SettingsButton");
 		World.Click("Language");
+		Host.frameTime = 0.1f;
+		World.Click("NewGameButton");
+		World.Click("Novice");
+		Host.Run(0.5f);
 		Host.ClickGuiButton("DO BUG!!!!!!11111");
 		Host.Step();
 		Host.Step();
-		var banner = Find<AchivementBanner>();
+		var banner = Obj("HUD/Banner").GetComponent<AchivementBanner>();
 		Assert.True(banner.layer.show);
 		Assert.Equal("Долгий день", banner.text.text);
-		Assert.Equal("Icon1", banner.icon.sharedMaterial.GetTexture("_MainTex").name);
+		Assert.Equal("Icon1", banner.icon.sharedMaterial.mainTexture.name);
 		Host.frameTime = 0.5f;
 		Host.Run(banner.showTime + 0.5f);
 		Assert.False(banner.layer.show);
-		World.Click("HighScoresButton");
-		World.Click("AchievementsTab");
-		Assert.True(Obj("Row1/Done").activeSelf);
 		Host.Stop();
 		Menu(prefs);
 		Assert.True(Kind<GameLengthAchivement>().complete);
@@ -374,23 +375,21 @@ public class MenuJobsTests
 	[Fact]
 	public void GooglePlaySyncsAchievementsBothWaysAndShowsTheLeaderboard()
 	{
-		World.Start(Scenes.START);
-		Application.platform = RuntimePlatform.Android;
-		PlayGameServices.AddAchievement("CgkIach1", 10).completedSteps = 5;
-		var steps = PlayGameServices.AddAchievement("CgkIach2", 4);
-		PlayerPrefs.SetFloat("ach2", 0.5f);
-		PlayGameServices.AddAchievement("CgkIach3", 0).lastUpdatedTimestamp = 1;
-		var unlocked = PlayGameServices.AddAchievement("CgkIach4", 0);
-		PlayerPrefs.SetFloat("ach4", 1);
+		World.Start("--platform", "Android");
+		var console = PlayGameServices.getAllAchievementMetadata().ToDictionary(a => a.achievementId);
+		console["CgkIach4"].completedSteps = 1;
+		PlayerPrefs.SetFloat("ach8", 0.5f);
+		console["CgkIach1"].lastUpdatedTimestamp = 1;
+		PlayerPrefs.SetFloat("ach5", 1);
 		Stats.score = 777;
 		Host.Step();
 		Host.Step();
 		Assert.True(PlayGameServices.isSignedIn());
-		Assert.Equal(0.5f, Kind<GameLengthAchivement>().progress);
-		Assert.Equal(2, steps.completedSteps);
-		Assert.True(Kind<AircraftRepaired>().complete);
-		Assert.Equal("Mechanic", Find<AchivementBanner>().text.text);
-		Assert.NotEqual(-1, unlocked.lastUpdatedTimestamp);
+		Assert.Equal(0.5f, Kind<AircraftsSentOff>().progress);
+		Assert.Equal(1, console["CgkIach8"].completedSteps);
+		Assert.True(Kind<GameLengthAchivement>().complete);
+		Assert.Equal("Long day", Find<AchivementBanner>().text.text);
+		Assert.NotEqual(-1, console["CgkIach5"].lastUpdatedTimestamp);
 
 		World.Click("HighScoresButton");
 		World.Click("WorldTab");
@@ -403,12 +402,10 @@ public class MenuJobsTests
 	[Fact]
 	public void GameCenterSyncsReportsAndShowsTheLeaderboardOnTheIPhone()
 	{
-		World.Start(Scenes.START);
-		Social.localUser.Authenticate(null);
+		World.Start("--platform", "IPhonePlayer");
 		Social.ReportProgress("ach2", 50, null);
 		PlayerPrefs.SetFloat("ach1", 0.25f);
 		Stats.score = 900;
-		Application.platform = RuntimePlatform.IPhonePlayer;
 		Host.LoadScene(Scenes.MENU);
 		Host.Step();
 		Assert.Equal(0.5f, Kind<A380Landed>().progress);
@@ -425,7 +422,10 @@ public class MenuJobsTests
 		World.Click("WorldTab");
 		Assert.Equal("Local player", Text("Leader0"));
 		Assert.Equal("900", Text("Record0/Value"));
-		Assert.Contains("1. Local player 900", Output(() => World.Click("GameCenterButton")));
+		// Both GameCenter and the controller have posted, twice over: the board keeps the player's best once.
+		string board = Output(() => World.Click("GameCenterButton"));
+		Assert.Contains("1. Local player 900", board);
+		Assert.DoesNotContain("2. ", board);
 		Assert.Contains("Leaderboard GlobalLB:", Output(() => World.Click("GameServicesButton")));
 	}
 

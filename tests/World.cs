@@ -1,21 +1,23 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>Starts the example's scenes on a clean engine, with prefs in a file of the test's own (or the given
-/// one, to read back what an earlier start kept).</summary>
+/// <summary>Starts the example as its Main does, from its command line (host options, then the scene), on a clean
+/// engine, with prefs in a file of the test's own (or the given one, to read back what an earlier start kept).</summary>
 static class World
 {
-	public static void Start(string scene, int width = 1024, int height = 768, string prefs = null)
+	public static void Start(params string[] args)
+	{
+		StartKeeping(Path.GetTempFileName(), args);
+	}
+
+	public static void StartKeeping(string prefs, params string[] args)
 	{
 		Host.Reset();
-		Host.PlayerPrefsPath = prefs ?? Path.GetTempFileName();
-		Screen.width = width;
-		Screen.height = height;
+		Host.PlayerPrefsPath = prefs;
 		UnityEngine.Random.InitState(1);
 		Node.allTargetNodes = null;
 		Stats.Reset();
-		Scenes.Register();
-		Host.LoadScene(scene);
+		Host.LoadScene(Program.Configure(args));
 		Host.Step();
 	}
 

@@ -99,6 +99,8 @@ namespace UnityEngine {
             Time.Reset();
             Application.platform = RuntimePlatform.WindowsPlayer;
             Application.systemLanguage = SystemLanguage.English;
+            Screen.width = 1024;
+            Screen.height = 768;
             Input.ResetState();
             Social.ResetState();
             PlayGameServices.ResetState();

@@ -109,8 +109,13 @@ namespace UnityEngine.SocialPlatforms.GameCenter {
         public void ReportScore(long score, string board, Action<bool> callback) {
             var user = Social.localUser;
             if (user.authenticated) {
+                // One score a player, their best.
                 if (!Social.boards.TryGetValue(board, out var list)) Social.boards[board] = list = new List<IScore>();
-                list.Add(new Score { userID = user.id, value = score, date = DateTime.Now });
+                var kept = list.FirstOrDefault(s => s.userID == user.id);
+                if (kept == null || kept.value < score) {
+                    list.Remove(kept);
+                    list.Add(new Score { userID = user.id, value = score, date = DateTime.Now });
+                }
             }
             callback?.Invoke(user.authenticated);
         }
