@@ -1,13 +1,5 @@
 // The host's part: sets the device, registers the scenes and resources, starts a scene, steps the frames and
-// passes typed commands on as the user's input. Its command line: [--platform NAME] [--screen WxH]
-// [--language NAME] [SCENE]. Then one command a line (a mistyped one prints an error and the run goes on):
-//   click NAME [N]    press and release the mouse over the N-th (from 0) active object of that name or path
-//   drag NAME DX DY   press over it, move the mouse by DX, DY screen pixels, release
-//   scroll DY         turn the mouse wheel
-//   gui LABEL         click the GUI button with that label
-//   wait SECONDS      let the game run
-//   show              print each visible object with its text
-//   quit
+// passes typed commands on as the user's input. README.md lists its options and commands.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -31,8 +23,7 @@ public static class Program
 		Host.Stop();
 	}
 
-	/// <summary>Sets the device as the engine would (a RuntimePlatform name, the screen's size, a SystemLanguage
-	/// name) and registers the scenes; returns the scene to start, the start-up scene unless one is named.</summary>
+	/// <summary>Sets the device as the engine would, registers the scenes, and returns the scene to start.</summary>
 	public static string Configure(params string[] args)
 	{
 		string scene = Scenes.START;

@@ -20,7 +20,7 @@ public static partial class Scenes
 	{
 		Host.RegisterScene("iPad_Game", GameScene);
 		Host.RegisterScene("iPhone_Game", GameScene);
-		// Game.GetResourceByName takes the Mobile folder on the iPhone and Android players, the Desktop one elsewhere.
+		// Game takes Mobile/ on the iPhone and Android players, Desktop/ elsewhere.
 		foreach (string folder in new[] { "Desktop/iPad_", "Desktop/iPhone_", "Mobile/iPad_", "Mobile/iPhone_" }) {
 			for (int i = 0; i < PLANES.Length; i++) {
 				int k = i;

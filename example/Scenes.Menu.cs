@@ -11,8 +11,8 @@ public static partial class Scenes
 	public const string MENU = "iPad_Menu";
 
 	/// <summary>The achievements, one of each kind: English and Russian names; the id is "ach" + number (from 1),
-	/// which the banner takes its icon by, the Google Play id "CgkI" + the id. As the Google Play console holds
-	/// them, each is put into the Google Play stand-in too, a counted one with its count as steps.</summary>
+	/// which the banner takes its icon by, the Google Play id "CgkI" + the id, held by the Google Play stand-in as by
+	/// its console (a counted one with its count as steps).</summary>
 	public static readonly string[,] achievementNames = {
 		{ "Long day", "Долгий день" }, { "Giant", "Гигант" }, { "Mechanic", "Механик" }, { "Dispatcher", "Диспетчер" },
 		{ "No mistakes", "Без ошибок" }, { "Busy apron", "Полный перрон" }, { "Rush hour", "Час пик" },
@@ -134,7 +134,7 @@ public static partial class Scenes
 		addicted.btn.enabled = false;
 	}
 
-	/// <summary>The achievement banner: its layer, the achievement's icon and name. The game scenes' HUD has one too.</summary>
+	/// <summary>The achievement banner, in the menu and on the game's HUD: its layer, icon and name.</summary>
 	static void Banner(Transform parent, Vector3 position)
 	{
 		var banner = Make.Obj("Banner", parent, position).AddComponent<AchivementBanner>();

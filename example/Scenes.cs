@@ -42,9 +42,8 @@ public static partial class Scenes
 		Loading("Menu", true);
 	}
 
-	/// <summary>A loading screen, then the scene by name. Only the start-up's holds the Loader with its nine balls:
-	/// the Loader clears Game.isPlaying and finishedGame, which the game's Continue and the menu's game-over screen
-	/// read after the other loading screens.</summary>
+	/// <summary>A loading screen, then the scene by name. Only the start-up's has the Loader with its nine balls, as it
+	/// clears Game.isPlaying and finishedGame, which Continue and the game-over screen read after the others.</summary>
 	static void Loading(string scene, bool startUp = false)
 	{
 		var camera = Make.Obj("LoaderCamera", null, new Vector3(0, 0, -10));

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// In-scene button with a collider: FingerGod's press and release become OnButtonDown and
-/// OnButtonUp, with this button as the argument, sent to the receiver object.
+/// OnButtonUp, with this button as the argument, sent to the receiver object. A press released
+/// off the button (OnFingerCancel) ends the same way, so that a slide ends wherever it is released.
 /// </summary>
 public class Button : MonoBehaviour
 {
@@ -14,6 +15,11 @@ public class Button : MonoBehaviour
 	}
 
 	protected void OnFingerEnd()
+	{
+		Send("OnButtonUp");
+	}
+
+	protected void OnFingerCancel()
 	{
 		Send("OnButtonUp");
 	}

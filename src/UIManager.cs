@@ -6,7 +6,7 @@ using UnityEngine;
 // that contains it. SetEvent's result is ignored, as UIEventListener says.
 public class UIManager : MonoBehaviour {
     public Camera uiCamera;
-    const int MouseId = -1;
+    const int MOUSE_ID = -1;
     readonly Dictionary<int, UIEventListener> captured = new Dictionary<int, UIEventListener>();
     Vector3 lastMouse;
 
@@ -22,12 +22,12 @@ public class UIManager : MonoBehaviour {
         Vector3 mouse = Input.mousePosition;
         Ray ray = cam.ScreenPointToRay(mouse);
         if (Input.GetMouseButtonDown(0)) {
-            Dispatch(MouseId, TouchPhase.Began, ray);
+            Dispatch(MOUSE_ID, TouchPhase.Began, ray);
         } else if (Input.GetMouseButton(0)) {
-            Dispatch(MouseId, mouse != lastMouse ? TouchPhase.Moved : TouchPhase.Stationary, ray);
+            Dispatch(MOUSE_ID, mouse != lastMouse ? TouchPhase.Moved : TouchPhase.Stationary, ray);
         }
         if (Input.GetMouseButtonUp(0)) {
-            Dispatch(MouseId, TouchPhase.Ended, ray);
+            Dispatch(MOUSE_ID, TouchPhase.Ended, ray);
         }
         lastMouse = mouse;
     }

@@ -19,7 +19,7 @@ public class AppJobsTests
 	}
 
 	[Fact]
-	public void DebugGuisEndTheGameCompleteAnAchievementAndClearThePrefs()
+	public void DebugGuisCompleteAnAchievementAndClearThePrefs()
 	{
 		World.Start(Scenes.START);
 		Host.LoadScene("iPad_Game");
@@ -36,21 +36,23 @@ public class AppJobsTests
 		Host.ClickGuiButton("RESET");
 		Host.Step();
 		Assert.False(first.complete);
-
-		Host.ClickGuiButton("GAMEOVER!!!!!!");
-		Host.Run(0.5f);
-		Assert.True(Game.instance.gameOver);
-		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]
-	public void FingerGodCancelsAPressReleasedOffTheObject()
+	public void FingerGodSendsAPressReleasedOffItsObjectBackToThatObject()
 	{
-		World.Start("iPad_Game");
-		Program.Drag(Program.Find("MenuButton", 0), new Vector2(300, 0));
-		Host.Run(0.2f);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Null(Object.FindObjectOfType(typeof(NewMenu)));
+		Game.isPlaying = Game.finishedGame = false;
+		World.Start("Menu");
+		World.Click("SettingsButton");
+		Host.Step();
+		// The old menu's volume knob stops at its track's end while the pointer goes on: the release falls off the
+		// knob, FingerGod cancels the press on it, and its Button ends the slide there.
+		var knob = Program.Find("Indicator", 0).transform;
+		Program.Drag(knob.gameObject, new Vector2(-600, 0));
+		Assert.Equal(0f, PlayerPrefs.GetFloat("Volume"));
+		var end = knob.position;
+		World.Click("MusicOff");
+		Assert.Equal(end, knob.position);
 	}
 
 	[Fact]

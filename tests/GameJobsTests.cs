@@ -71,7 +71,7 @@ public class GameJobsTests
 	[Fact]
 	public void Job01_PlanesLandOnRunwayAThenBAfterTheAlertAndWaitWithTheParkIcon()
 	{
-		// On a phone's host the planes come from the Mobile resources.
+		// As a phone: the Mobile resources.
 		Play(Game.Level.hard, "Android");
 		Assert.True(Until(() => Shown("AlertA/Alert"), 5));
 		Assert.DoesNotContain(Planes(), p => p.landed);
@@ -249,6 +249,7 @@ public class GameJobsTests
 		Assert.Equal(1, Stats.aircraftDeiced);
 		Assert.True(Until(() => Shown("RunwayA/StreetLines") && Shown("RunwayB/StreetLines"), 20));
 		Assert.True(GameObject.Find("Lights/Light1").GetComponent<Light>().intensity > 0.9f);
+		Assert.Equal(0.2f, RenderSettings.ambientLight.grayscale, 3);
 		Assert.True(G.weather.GetComponent<Renderer>().sharedMaterial.GetFloat("_BlendValue") > 0.9f);
 
 		Assert.True(Until(() => !G.isWinter && !G.isNight, 50));
@@ -256,6 +257,7 @@ public class GameJobsTests
 		Assert.True(Until(() => !Shown("RunwayA/StreetLines"), 15));
 		Assert.True(G.IsLanesAvalible());
 		Assert.True(Until(() => GameObject.Find("Lights/Light1").GetComponent<Light>().intensity == 0, 5));
+		Assert.Equal(1f, RenderSettings.ambientLight.grayscale, 3);
 		Program.Click(plane.gameObject);
 		Assert.True(Shown("ActionBar/TakeOffButton"));
 	}
@@ -289,8 +291,16 @@ public class GameJobsTests
 	public void Job10_ALapWithTenPendingPlanesPaysTheBonus()
 	{
 		Play();
-		Private("bonusCount", 9);
-		Assert.True(Until(() => (int)Private("bonusCount") == 10, 3));
+		// Landed planes parked until ten are pending.
+		Func<bool> ten = () => (int)Private("bonusCount") == 10;
+		for (int stand = 1; !ten(); stand++) {
+			Assert.True(Until(() => ten() || At("71") != null || At("381") != null, 40));
+			var plane = At("71") ?? At("381");
+			if (plane == null) break;
+			Program.Click(plane.gameObject);
+			World.Click("S" + stand);
+			Assert.True(Until(() => plane.inNode == "S" + stand || ten(), 25));
+		}
 		NoSpawns();
 		Host.Run(28);
 		Assert.Equal(0, G.score);

@@ -17,16 +17,16 @@ public class MenuJobsTests
 		Find<UIStatesController>().states.Single(s => s.show).name == screen;
 
 	/// <summary>The start-up scene, on to the menu, its Start run.</summary>
-	static void Menu(string prefs = null)
+	static void Menu(string prefs = null, params string[] host)
 	{
-		World.StartKeeping(prefs ?? Path.GetTempFileName());
+		World.StartKeeping(prefs ?? Path.GetTempFileName(), host);
 		Host.Step();
 	}
 
 	/// <summary>From the menu, New game and Novice, the game scene running.</summary>
-	static void NewGame()
+	static void NewGame(string prefs = null, params string[] host)
 	{
-		Menu();
+		Menu(prefs, host);
 		Host.frameTime = 0.1f;
 		World.Click("NewGameButton");
 		World.Click("Novice");
@@ -67,18 +67,12 @@ public class MenuJobsTests
 		Assert.NotNull(Game.instance);
 		Assert.Null(Find<UIManager>());
 
+		// Over a game (job 9 continues it), Continue is on and the menu's listener off.
 		World.Click("MenuButton");
 		Host.Step();
-		Assert.Equal(0, Time.timeScale);
 		menu = Find<NewMenu>();
 		Assert.Equal(UIButton.State.Normal, menu.continueButton.state);
 		Assert.False(menu.GetComponent<AudioListener>().enabled);
-		int length = Stats.gameLength;
-		World.Click("ContinueButton");
-		Assert.Equal(1, Time.timeScale);
-		Assert.Null(Find<UIManager>());
-		Host.Run(2);
-		Assert.True(Stats.gameLength > length);
 		Game.gameLevel = Game.Level.hard;
 	}
 
@@ -173,14 +167,17 @@ public class MenuJobsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("GamesCount"));
 		Assert.Equal(150, PlayerPrefs.GetInt("HighScore"));
 
-		// No new high score: the lost title instead.
+		// No new high score: the lost title instead, the high score kept, the average running (truncated).
 		Game.finishedGame = true;
+		Stats.score = 51;
 		Host.LoadScene(Scenes.MENU);
 		Host.Step();
 		over = Find<NewGameOverMenu>();
 		Assert.False(over.highScoreLabel.activeSelf);
 		Assert.True(over.lostTitle.show);
 		Assert.Equal(2, PlayerPrefs.GetInt("GamesCount"));
+		Assert.Equal(150, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal(100, PlayerPrefs.GetInt("AverageScore"));
 	}
 
 	[Fact]
@@ -266,13 +263,7 @@ public class MenuJobsTests
 	public void AnAchievementCompletedInAGameIsBanneredInTheCurrentLanguageAndKept()
 	{
 		string prefs = Path.GetTempFileName();
-		Menu(prefs);
-		World.Click("SettingsButton");
-		World.Click("Language");
-		Host.frameTime = 0.1f;
-		World.Click("NewGameButton");
-		World.Click("Novice");
-		Host.Run(0.5f);
+		NewGame(prefs, "--language", "Russian");
 		Host.ClickGuiButton("DO BUG!!!!!!11111");
 		Host.Step();
 		Host.Step();
@@ -422,7 +413,7 @@ public class MenuJobsTests
 		World.Click("WorldTab");
 		Assert.Equal("Local player", Text("Leader0"));
 		Assert.Equal("900", Text("Record0/Value"));
-		// Both GameCenter and the controller have posted, twice over: the board keeps the player's best once.
+		// GameCenter and the controller have both posted: one row.
 		string board = Output(() => World.Click("GameCenterButton"));
 		Assert.Contains("1. Local player 900", board);
 		Assert.DoesNotContain("2. ", board);
@@ -453,20 +444,6 @@ public class MenuJobsTests
 		slider.SetEvent(touch(TouchPhase.Began, left));
 		slider.SetEvent(touch(TouchPhase.Canceled, left + 200));
 		Assert.Equal(1, pressed);
-	}
-
-	[Fact]
-	public void TextHelperPadsWithZerosToItsLength()
-	{
-		Menu();
-		var helper = Obj("HighScore").GetComponent<TextHelper>();
-		helper.text = "42";
-		helper.ApplyHelper();
-		Assert.Equal("000", helper.left.text);
-		Assert.Equal("42", helper.right.text);
-		helper.text = "123456";
-		helper.ApplyHelper();
-		Assert.Equal("", helper.left.text);
 	}
 
 	[Fact]

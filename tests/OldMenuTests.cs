@@ -102,9 +102,6 @@ public class OldMenuTests
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Volume"), 3);
 		Assert.Equal(0.5f, Find<Menu>().GetComponent<AudioSource>().volume, 3);
 		Assert.Equal(0.75f, Program.Find("Meter", 0).GetComponent<Renderer>().sharedMaterial.mainTextureOffset.y, 3);
-		Program.Drag(indicator, Program.ScreenPoint(Program.Find("Min", 0)) - Program.ScreenPoint(indicator));
-		Assert.Equal(0f, PlayerPrefs.GetFloat("Volume"));
-		Assert.Equal(0.5f, Program.Find("Meter", 0).GetComponent<Renderer>().sharedMaterial.mainTextureOffset.y);
 
 		PlayerPrefs.SetFloat("Volume", 0.25f);
 		Host.LoadScene("Menu");

@@ -1,8 +1,8 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>Starts the example as its Main does, from its command line (host options, then the scene), on a clean
-/// engine, with prefs in a file of the test's own (or the given one, to read back what an earlier start kept).</summary>
+/// <summary>Starts the example from its command line on a clean engine, with prefs in a file of the test's own (or
+/// the given one, to read back what an earlier start kept).</summary>
 static class World
 {
 	public static void Start(params string[] args)

@@ -2,7 +2,7 @@
 using System;
 
 namespace UnityEngine {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, IPhonePlayer, Android }
 
     public enum SystemLanguage { English, Russian }
 

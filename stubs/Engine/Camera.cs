@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace UnityEngine {
     public class Camera : Behaviour {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public float depth;
         public int cullingMask = -1;

@@ -12,7 +12,6 @@ namespace UnityEngine {
             Input.pendingHeld = buttonHeld;
         }
 
-        public static void SetTouches(params Touch[] touches) => Input.pendingTouches = touches;
         public static void Scroll(Vector2 delta) => Input.pendingScroll = delta;
         public static void ClickGuiButton(string label) => Input.pendingLabel = label;
         public static void DefineLayer(string name, int index) => LayerMask.Define(name, index);

@@ -67,7 +67,7 @@ namespace UnityEngine {
         }
     }
 
-    public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout }
+    public enum EventType { ScrollWheel, Repaint, Layout }
 
     public class Event {
         public static Event current = new Event { type = EventType.Layout };

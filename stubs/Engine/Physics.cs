@@ -24,8 +24,6 @@ namespace UnityEngine {
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 
@@ -53,7 +51,7 @@ namespace UnityEngine {
                 b.size += Vector3.one * (2 * radius);
                 if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > best) continue;
                 best = d;
-                hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d), distance = d };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -57,7 +57,6 @@ namespace UnityEngine {
         public static void SetString(string key, string value) => Data[key] = value;
 
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) => Data.Remove(key);
         public static void DeleteAll() => Data.Clear();
 
         public static void Save() {

@@ -44,11 +44,10 @@ namespace UnityEngine {
     }
 
     public class Texture : Object {
-        public int width, height;
     }
 
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Material : Object {
@@ -67,12 +66,11 @@ namespace UnityEngine {
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Texture mainTexture { get => textures.TryGetValue("_MainTex", out Texture v) ? v : null; set => SetTexture("_MainTex", value); }
 
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
         public void SetTexture(string name, Texture value) => textures[name] = value;
-        public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture v) ? v : null;
         public void SetColor(string name, Color value) => colors[name] = value;
         public Color GetColor(string name) => colors.TryGetValue(name, out Color v) ? v : Color.white;
     }

@@ -12,7 +12,6 @@ namespace UnityEngine {
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float time => (float)now;
         public static float timeSinceLevelLoad => (float)(now - levelStart);
-        public static float realtimeSinceStartup => (float)unscaledNow;
 
         internal static void Advance(float frameTime) {
             frameCount++;
