@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the host's input entry points (mouse, touches, wheel, GUI clicks, layers, prefs file).
+// Stand-in for the Unity engine: the host's input entry points (mouse, wheel, GUI clicks, layers, prefs file).
 namespace UnityEngine {
     public static partial class Host {
         // Setting it forgets prefs held in memory, so the new file is read on next use.

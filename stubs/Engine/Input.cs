@@ -1,37 +1,33 @@
-// Stand-in for the Unity engine: mouse, touch, GUI events and screen size, all fed by the host each frame.
+// Stand-in for the Unity engine: mouse, GUI events and screen size, fed by the host each frame; the host has no touches.
 using System.Linq;
 
 namespace UnityEngine {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public int fingerId { get; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input {
         internal static Vector2 pendingMouse;
         internal static bool pendingHeld;
-        internal static Touch[] pendingTouches = new Touch[0];
         internal static Vector2? pendingScroll;
         internal static string pendingLabel, clickedLabel;
         static bool held, wasHeld;
-        static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && held && !wasHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !held && wasHeld;
-        public static int touchCount => touches.Length;
-        public static Touch GetTouch(int index) => touches[index];
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
 
         internal static void BeginFrame() {
             mousePosition = pendingMouse;
             wasHeld = held;
             held = pendingHeld;
-            touches = pendingTouches;
-            pendingTouches = new Touch[0];
             clickedLabel = pendingLabel;
             pendingLabel = null;
             Event.current = pendingScroll is Vector2 d
@@ -59,7 +55,6 @@ namespace UnityEngine {
             pendingMouse = Vector2.zero;
             mousePosition = Vector3.zero;
             pendingHeld = held = wasHeld = false;
-            pendingTouches = touches = new Touch[0];
             pendingScroll = null;
             pendingLabel = clickedLabel = null;
             Event.current = new Event { type = EventType.Layout };
