@@ -67,7 +67,7 @@ public static partial class Scenes
 		// The screens, by the names NewMenu shows them; the game-over screen at index 5.
 		var statesObject = Make.Obj("States", t, new Vector3(120, 0, 0));
 		var screens = new UIElement[6];
-		string[] names = { "Main", "\u0010NewGame", "Settings", "HighScores", "About", "GameOver" };
+		string[] names = { "Main", "NewGame", "Settings", "HighScores", "About", "GameOver" };
 		for (int i = 0; i < screens.Length; i++) screens[i] = Layer(names[i], statesObject.transform, 0, 0, 700, 600);
 		BuildSettings((UILayer)screens[2]);
 		Make.Text("Welcome", screens[0].transform, Vector3.zero, "Welcome");
@@ -231,10 +231,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>The achievements as a scrolling list: a row per achievement (AchivementVIew, its background clipped
-	/// to the list), a scroll bar on the right. The list keeps world y = local y (bounds and bar mix the two).</summary>
+	/// to the list), a scroll bar on the right.</summary>
 	static void BuildAchievementList(Transform pane)
 	{
-		var scroller = Make.Obj("List", pane).AddComponent<UITouchScroller>();
+		var scroller = Make.Obj("List", pane, new Vector3(0, -20, 0)).AddComponent<UITouchScroller>();
 		scroller.size = new Vector2(560, 300);
 		scroller.depth = 1;
 		scroller.yScale = -1;

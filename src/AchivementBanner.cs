@@ -37,6 +37,18 @@ public class AchivementBanner : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        // After a disable, the handlers that OnDisable removed are added again.
+        if (achivements != null)
+        {
+            foreach (var ach in achivements)
+            {
+                ach.onCompleted += OnCompleted;
+            }
+        }
+    }
+
     void OnDisable()
     {
         if (achivements != null)
@@ -56,9 +68,6 @@ public class AchivementBanner : MonoBehaviour
         Debug.Log("AchivementBanner -> Show");
         var id = ach.id;
         ids.Enqueue(ach.id);
-        // The icon index comes from the digits after the first three characters of the id, counted
-        // from 1. An id that does not fit this layout throws here.
-        icon.sharedMaterial.SetTexture("_MainTex", icons[int.Parse(id.Remove(0, 3)) - 1]);
     }
 
     void Update()
@@ -68,6 +77,9 @@ public class AchivementBanner : MonoBehaviour
         {
             showTimer = showTime;
             var s = GetTextByID(ids.Dequeue());
+            // The icon index comes from the digits after the first three characters of the id, counted
+            // from 1. An id that does not fit this layout throws here.
+            icon.sharedMaterial.SetTexture("_MainTex", icons[int.Parse(s.Remove(0, 3)) - 1]);
             // The queued id is the key into the localized text tables.
             text.text = Game.localized ? Achivement.rusTexts[s] : Achivement.engTexts[s];
         }

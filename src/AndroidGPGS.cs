@@ -73,7 +73,7 @@ public class AndroidGPGS : GameServices {
             var hasSteps = item.numberOfSteps > 0;
             double progress = 0;
             if (hasSteps) {
-                progress = item.completedSteps / item.numberOfSteps;
+                progress = (double)item.completedSteps / item.numberOfSteps;
             } else {
                 // Without steps, an achievement counts as done when it has an update timestamp; -1
                 // means it was never updated.

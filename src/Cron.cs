@@ -45,8 +45,7 @@ public class Cron : MonoBehaviour {
 		{
 			timerRunning = true;
 			paused = false;
-			// Pause only clears the flag; the old coroutine may still be waiting its last second
-			// when this one starts.
+			// Pause stopped the old coroutine, so this one is the only one counting.
 			StartCoroutine(RunTimer());
 		}
 	}
@@ -57,6 +56,7 @@ public class Cron : MonoBehaviour {
 		{
 			timerRunning = false;
 			paused = true;
+			StopAllCoroutines();
 		}
 	}
 
@@ -65,6 +65,7 @@ public class Cron : MonoBehaviour {
 		seconds = 0;
 		timerRunning = false;
 		paused = false;
+		StopAllCoroutines();
 	}
 
 	IEnumerator RunTimer()

@@ -54,10 +54,12 @@ public class Deicer : MonoBehaviour {
 
     public void StopCleaning()
     {
-        // Stops spraying and swings the arm back one degree per frame for angleRotated frames in
-        // axisRotation's direction.
+        // Stops spraying and swings the arm back one degree per frame for the degrees turned since
+        // the last stop, in axisRotation's direction.
         StartCoroutine(StopDeice());
         StartCoroutine(MoveCannon(angleRotated));
+        // The next turn counts its own degrees from zero.
+        angleRotated = 0;
     }
 
     IEnumerator CleaningTarget(Transform target,float time)
@@ -119,7 +121,7 @@ public class Deicer : MonoBehaviour {
     IEnumerator MoveCannon(float angle)
     {
         float it = 0;
-        while (it < angleRotated)
+        while (it < angle)
         {
             arm2.transform.RotateAround(joint2.transform.position, axisRotation * Vector3.up, 1);
             it ++;

@@ -81,7 +81,7 @@ public class GameCenter : GameServices {
                      item.formattedValue + " " +
                      item.date + "\n";
             }
-            users.AddRange(GetUserNames(l.ToArray()));
+            GetUserNames(l.ToArray());
         }
         else {
             Debug.Log("No scores loaded");
@@ -99,6 +99,8 @@ public class GameCenter : GameServices {
                 for (var i = 0; i < users.Length; i++) {
                     userNames[i] = users[i].userName;
                 }
+                // The names reach the users list only once they have arrived.
+                this.users.AddRange(userNames);
                 loaded = true;
             });
         }

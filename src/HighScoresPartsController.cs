@@ -30,19 +30,22 @@ public class HighScoresPartsController : MonoBehaviour
 	void LocalBtnClicked (object sender)
 	{
 		local.gameObject.SetActive(true);
-		// World may be unassigned, so it is checked here through Unity's object-to-bool
-		// conversion.
+		// World and achievements may be unassigned, so they are checked through Unity's
+		// object-to-bool conversion.
 		if(world)
 			world.gameObject.SetActive(false);
-		achivements.gameObject.SetActive(false);
+		if(achivements)
+			achivements.gameObject.SetActive(false);
 		UpdateButtonState();
 	}
 
 	void WorldBtnClicked (object sender)
 	{
 		local.gameObject.SetActive(false);
-		world.gameObject.SetActive(true);
-		achivements.gameObject.SetActive(false);
+		if(world)
+			world.gameObject.SetActive(true);
+		if(achivements)
+			achivements.gameObject.SetActive(false);
 		UpdateButtonState();
 	}
 
@@ -51,7 +54,8 @@ public class HighScoresPartsController : MonoBehaviour
 		local.gameObject.SetActive(false);
 		if(world)
 			world.gameObject.SetActive(false);
-		achivements.gameObject.SetActive(true);
+		if(achivements)
+			achivements.gameObject.SetActive(true);
 		UpdateButtonState();
 	}
 

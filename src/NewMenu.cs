@@ -102,7 +102,7 @@ public class NewMenu : UIController
     
     void OnNewGame (object sender)
     {
-        controller.Show("\u0010NewGame");
+        controller.Show("NewGame");
         // Every screen change unloads assets that are no longer referenced.
         Resources.UnloadUnusedAssets();
     }

@@ -14,6 +14,8 @@ public class Pulsing : MonoBehaviour
 
 	private void Start () 
 	{
+		// OnEnable has already started the cycle; this start replaces it, so one cycle runs.
+		StopAllCoroutines();
 		StartCoroutine (Init());
 	}
 

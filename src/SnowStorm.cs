@@ -19,6 +19,7 @@ public class SnowStorm : MonoBehaviour
     private WindDirection _windDirection;
     private float _windVelocity;
     private ParticleEmitter emitter;
+    private Coroutine snowing;
     public enum WindDirection
     {
         North,
@@ -41,8 +42,7 @@ public class SnowStorm : MonoBehaviour
             var verticalValue = vValues[(int)value];
 
             var direction = new Vector3(horizontalValue, 0, verticalValue);
-            // Eases over 10 s to the raw direction, with length 1, or about 1.41 on diagonals,
-            // whatever windVelocity is.
+            // Eases over 10 s to the direction at windVelocity, whenever windVelocity is set.
             StartCoroutine(ChangeWindDirection(direction));
         }
     }
@@ -123,7 +123,9 @@ public class SnowStorm : MonoBehaviour
     public void StartSnowing()
     {
         playSound(stormAudio, true);
-        StartCoroutine(ChangeSnowing(false));
+        // A fade still running from an earlier start or stop is stopped first.
+        if (snowing != null) StopCoroutine(snowing);
+        snowing = StartCoroutine(ChangeSnowing(false));
         var horizontalValue = hValues[(int)windDirection];
         var verticalValue = vValues[(int)windDirection];
         var direction = new Vector3(horizontalValue, 0, verticalValue);
@@ -137,7 +139,8 @@ public class SnowStorm : MonoBehaviour
     public void StopSnowing()
     {
         stopSound();
-        StartCoroutine(ChangeSnowing(true));
+        if (snowing != null) StopCoroutine(snowing);
+        snowing = StartCoroutine(ChangeSnowing(true));
     }
 
     IEnumerator MoveEmitter(Vector3 initialPos,Vector3 finalPos, float time)
@@ -190,9 +193,9 @@ public class SnowStorm : MonoBehaviour
             time += Time.deltaTime;
             // Lerping from the current value each frame approaches faster than linear; the final
             // line snaps to the target.
-            emitter.worldVelocity = Vector3.Lerp(emitter.worldVelocity, direction, time / 10);
+            emitter.worldVelocity = Vector3.Lerp(emitter.worldVelocity, direction.normalized * _windVelocity, time / 10);
             yield return 0;
         }
-        emitter.worldVelocity = direction;
+        emitter.worldVelocity = direction.normalized * _windVelocity;
     }
 }

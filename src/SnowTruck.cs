@@ -85,8 +85,9 @@ public class SnowTruck : MonoBehaviour
         this.streetLines.SetActive(true);
         this.summerRunaway.SetActive(true);
 
-        // Subscribes on each drive; EndOfWinter unsubscribes itself, so one handler stays attached
-        // at a time.
+        // Subscribes on each drive, dropping the handler of a drive that winter has not ended yet,
+        // so one handler stays attached at a time.
+        Game.instance.weather.OnStationChange -= this.EndOfWinter;
         Game.instance.weather.OnStationChange += this.EndOfWinter;
 
         this.isActive = true;
@@ -143,8 +144,9 @@ public class SnowTruck : MonoBehaviour
         Game.instance.weather.OnStationChange -= this.EndOfWinter;
 
         var temp = this.transform.localPosition;
-        // Jumps the transform to the end; the localPosition field is left as is.
+        // Jumps to the end; the driving position follows, so a drive still running arrives there.
         this.transform.localPosition = new Vector3(temp.x, temp.y, positionEndZ);
+        this.localPosition = this.transform.localPosition;
 
         this.DelayedDeactivate();
     }

@@ -60,8 +60,8 @@ public class UITouchScroller :UILayer, UIEventListener{
 
         // Normalised position for the bar, 0 at the min bound, with y inverted; equal bounds
         // divide by zero.
-        float x = (elements.position.x - xBoundsMin) / (xBoundsMax - xBoundsMin);
-        float y = 1 - (elements.position.y - yBoundsMin) / (yBoundsMax - yBoundsMin);
+        float x = (elements.localPosition.x - xBoundsMin) / (xBoundsMax - xBoundsMin);
+        float y = 1 - (elements.localPosition.y - yBoundsMin) / (yBoundsMax - yBoundsMin);
 
         if (scrollBar)
         {

@@ -263,6 +263,46 @@ public class GameJobsTests
 	}
 
 	[Fact]
+	public void TheStormTrucksAndDeicerEndWhereTheyShouldWhenStoppedAndStartedAgain()
+	{
+		Play();
+		NoSpawns();
+		var emitter = G.storm.GetComponent<ParticleEmitter>();
+		Host.Run(11);
+		Assert.Equal(0.1f, emitter.worldVelocity.magnitude, 3);
+
+		// Winter ends while the trucks drive: they park at the lane's end.
+		UnityEngine.Random.InitState(4);
+		G.seasonTimer = 0;
+		var truck = G.snowTucks[0];
+		Assert.True(Until(() => truck.isActive, 25));
+		G.seasonTimer = 0;
+		Assert.True(Until(() => G.weather.currentStation == Weather.Station.Summer, 6));
+		Assert.True(Until(() => !truck.isActive, 0.3f));
+		Assert.True(truck.transform.localPosition.z >= truck.positionEndZ);
+
+		// Snow started again within the fade-out keeps falling.
+		G.storm.StartSnowing();
+		Host.Run(11);
+		Assert.True(emitter.emit);
+
+		// The de-icer's arm turns to its target and back, each time.
+		var deicer = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Desktop/iPad_DeIcer"))).GetComponent<Deicer>();
+		Host.Step();
+		var target = new GameObject("Target").transform;
+		target.position = deicer.arm2.position + new Vector3(0, -1, 3);
+		var start = deicer.arm2.right;
+		for (int i = 0; i < 2; i++) {
+			deicer.CleanTarget(target);
+			Host.Run(20);
+			Assert.True(Vector3.Angle(start, deicer.arm2.right) > 45);
+			deicer.StopCleaning();
+			Host.Run(20);
+			Assert.True(Vector3.Angle(start, deicer.arm2.right) < 2);
+		}
+	}
+
+	[Fact]
 	public void Job09_TheHudCountsTimeAndScoreAndItsButtonPausesUnderTheMenu()
 	{
 		Play();
@@ -434,6 +474,22 @@ public class GameJobsTests
 		cron.ResetTimer();
 		Host.Run(4);
 		Assert.Equal(3, laps);
+
+		// A start within a second of a reset, or a resume within a second of a pause, still counts once.
+		cron.StartTimer(3);
+		Host.Run(0.5f);
+		cron.ResetTimer();
+		cron.StartTimer(3);
+		Host.Run(2.8f);
+		Assert.Equal(3, laps);
+		Host.Run(0.4f);
+		Assert.Equal(4, laps);
+		cron.PauseTimer();
+		cron.ResumeTimer();
+		Host.Run(2.8f);
+		Assert.Equal(4, laps);
+		Host.Run(0.4f);
+		Assert.Equal(5, laps);
 	}
 
 	[Fact]

@@ -55,7 +55,7 @@ public class MenuJobsTests
 		World.Click("ContinueButton");
 		Assert.True(Showing("Main"));
 		foreach (var (button, screen) in new[] { ("HighScoresButton", "HighScores"), ("SettingsButton", "Settings"),
-				("AboutButton", "About"), ("NewGameButton", "\u0010NewGame") }) {
+				("AboutButton", "About"), ("NewGameButton", "NewGame") }) {
 			World.Click(button);
 			Assert.True(Showing(screen));
 		}
@@ -147,6 +147,15 @@ public class MenuJobsTests
 		World.Click("LocalTab");
 		Assert.True(parts.local.gameObject.activeSelf);
 		Assert.False(parts.achivements.gameObject.activeSelf);
+
+		// With the world and achievements panes unassigned, the tabs still switch.
+		parts.world = null;
+		parts.achivements = null;
+		World.Click("WorldTab");
+		Assert.False(parts.local.gameObject.activeSelf);
+		Assert.False(parts.localBtn.disable);
+		World.Click("LocalTab");
+		Assert.True(parts.localBtn.disable);
 	}
 
 	[Fact]
@@ -266,12 +275,17 @@ public class MenuJobsTests
 		NewGame(prefs, "--language", "Russian");
 		Host.ClickGuiButton("DO BUG!!!!!!11111");
 		Host.Step();
+		// A second completion in the same frame waits its turn, with its own icon.
+		Kind<AircraftRepaired>().progress = 1;
 		Host.Step();
 		var banner = Obj("HUD/Banner").GetComponent<AchivementBanner>();
 		Assert.True(banner.layer.show);
 		Assert.Equal("Долгий день", banner.text.text);
 		Assert.Equal("Icon1", banner.icon.sharedMaterial.mainTexture.name);
 		Host.frameTime = 0.5f;
+		Host.Run(banner.showTime + 0.5f);
+		Assert.Equal("Механик", banner.text.text);
+		Assert.Equal("Icon3", banner.icon.sharedMaterial.mainTexture.name);
 		Host.Run(banner.showTime + 0.5f);
 		Assert.False(banner.layer.show);
 		Host.Stop();

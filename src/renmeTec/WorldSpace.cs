@@ -11,7 +11,7 @@ namespace renmeTec {
         /// <summary>
         /// Половинка высоты выступа
         /// </summary>
-        public const float g_hexOuterCap     = 0.32735026F;
+        public const float g_hexOuterCap     = 0.28867513F;
         /// <summary>
         /// Vertical spacing between row centres per unit of cell width, sqrt(3)/2; with cell size 1
         /// the rows sit about 0.866 apart.
@@ -168,7 +168,7 @@ namespace renmeTec {
         public Vector2 getBoundingBoxSize(IPoint2 hexSize) {
             // When there are two or more rows, odd rows are shifted half a cell, which adds 0.5
             // cell to the width. Height is rows times row spacing plus the top and bottom caps;
-            // for 8x10 with cell 1 this is 8.5 by about 8.99.
+            // for 8x10 with cell 1 this is 8.5 by about 8.95.
             return new Vector2( (hexSize.x + (hexSize.y > 1 ? 0.5F : 0.0F)) * _cellSizeX,
                                     hexSize.y * _cellSizeDY + g_hexOuterCap * _cellSizeX);
         }

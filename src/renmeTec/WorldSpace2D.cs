@@ -13,7 +13,7 @@ namespace renmeTec {
         /// <summary>
         /// Половинка высоты выступа
         /// </summary>
-        public const float g_hexOuterCap     = 0.32735026F;
+        public const float g_hexOuterCap     = 0.28867513F;
         public const float g_interHexHeight  = 0.8660254F;//Mathf.Sqrt(3f) * 0.5f;
 
         public static readonly Vector2[]    g_hexPoints2D = new Vector2[]{
@@ -119,7 +119,7 @@ namespace renmeTec {
         /// <param name="HEX_SIZE">Размер физических (не фрустумных) гексов</param>
         public Vector2 getBoundingBoxSize(IPoint2 hexSize) {
             // Odd rows add half a cell of width once there is more than one row; the caps add
-            // about 0.327 cell width to the height.
+            // about 0.289 cell width to the height.
             return new Vector2( (hexSize.x + (hexSize.y > 1 ? 0.5F : 0.0F)) * _cellSizeX,
                                     hexSize.y * _cellSizeDY + g_hexOuterCap * _cellSizeX);
         }

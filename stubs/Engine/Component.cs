@@ -47,6 +47,11 @@ namespace UnityEngine {
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine) {
+            routine.done = true;
+            routines.Remove(routine);
+        }
+
         public void StopAllCoroutines() {
             foreach (var r in routines) r.done = true;
             routines.Clear();
