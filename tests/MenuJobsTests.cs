@@ -275,7 +275,7 @@ public class MenuJobsTests
 		NewGame(prefs, "--language", "Russian");
 		Host.ClickGuiButton("DO BUG!!!!!!11111");
 		Host.Step();
-		// A second completion in the same frame waits its turn, with its own icon.
+		// A second completion while the first banner shows waits its turn, with its own icon.
 		Kind<AircraftRepaired>().progress = 1;
 		Host.Step();
 		var banner = Obj("HUD/Banner").GetComponent<AchivementBanner>();
