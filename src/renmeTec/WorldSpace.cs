@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using const_float = System.Single;
-
 namespace renmeTec {
     /// <summary>
     /// Хексагоны ориентированные вершиной вверх
@@ -65,7 +63,7 @@ namespace renmeTec {
         /// cell_size is the flat-to-flat width of a hexagon; sizes derived from it must exist
         /// before _cellCenter and _worldSize, which read _cellSizeOuterY and _cellSizeDY.
         /// </summary>
-        public WorldSpace(HexSpace logicSpace, const_float cell_size) {
+        public WorldSpace(HexSpace logicSpace, float cell_size) {
             _logicSpace = logicSpace;
             _cellSizeX = cell_size;
 
@@ -224,7 +222,7 @@ namespace renmeTec {
 
             // Half the world width: a wrapped copy can always be found within this distance of
             // baseP as long as baseP itself lies inside the world.
-            const_float threshold = 0.5F * _worldSize.x;
+            float threshold = 0.5F * _worldSize.x;
 
             Vector2     p1 = normalizeW(p);
             if(Math.Abs(baseP.x - p1.x) <= threshold) {
@@ -248,7 +246,7 @@ namespace renmeTec {
         public Vector3 nearestPoint(Vector3 baseP, Vector3 p) {
             if(!_logicSpace.isCyclicX()) return p;
 
-            const_float threshold = 0.5F * _worldSize.x;
+            float threshold = 0.5F * _worldSize.x;
 
             Vector3     p1 = normalizeW(p);
             if(Math.Abs(baseP.x - p1.x) <= threshold) {
@@ -283,25 +281,25 @@ namespace renmeTec {
         /// <summary>
         /// Задает координаты XZ камеры в world space
         /// </summary>
-        public void setCameraX(const_float x) {
+        public void setCameraX(float x) {
             _cameraX = x;
             _onCameraChanged();
         }
         /// <summary>
         /// Позиция камеры по XZ в world space. По экрану считает, что вначале находится нулевая точка меша
         /// </summary>
-        public const_float getCameraX() {
+        public float getCameraX() {
             return _cameraX;
         }
 
         /// <summary>
         /// Задает ширину видимой камерой зоны
         /// </summary>
-        public void setVisibleWidth(const_float w) {
+        public void setVisibleWidth(float w) {
             _visibleW = w;
             _onCameraChanged();
         }
-        public const_float getVisibleWidth() {
+        public float getVisibleWidth() {
             return _visibleW;
         }
 
@@ -506,13 +504,13 @@ namespace renmeTec {
         ///         
         /// Нормализация работает корректно при сильно отрицательных значениях
         /// </summary>
-        float _normalizeWorld(const_float x) {
+        float _normalizeWorld(float x) {
             // Wraps into [0, width). The modulo result in C# has the sign of x, so a negative x
             // needs width added back; for width 10, x = -23 gives -3 + 10 = 7.
             if(_logicSpace.isCyclicX()) {
-                const_float width   = _worldSize.x;
-                const_float min     = 0.0F;
-                const_float max     = 0.0F + width;
+                float width   = _worldSize.x;
+                float min     = 0.0F;
+                float max     = 0.0F + width;
 
                 if(x < min) x = ((x - min) % width) + min + width;
                 // Reached both for large x and for a value that landed exactly on width after the
@@ -531,13 +529,13 @@ namespace renmeTec {
         /// 
         /// Нормализация работает корректно при сильно отрицательных значениях
         /// </summary>
-        float _normalizeFull(const_float x) {
+        float _normalizeFull(float x) {
             if(_logicSpace.isCyclicX()) {
                 // The same wrapping applied over [-width, 2*width). With width 10, x = 25 becomes
                 // ((25+10) % 30) - 10 = -5.
-                const_float width   = _worldSize.x * 3.0F;
-                const_float min     = -_worldSize.x;
-                const_float max     = +_worldSize.x * 2.0F;
+                float width   = _worldSize.x * 3.0F;
+                float min     = -_worldSize.x;
+                float max     = +_worldSize.x * 2.0F;
 
                 if(x < min) x = ((x - min) % width) + min + width;
                 if(x >= max) x = ((x - min) % width) + min;

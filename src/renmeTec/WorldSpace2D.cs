@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using const_float = System.Single;
-
 namespace renmeTec {
     /// <summary>
     /// Управление честно-мировыми координатами
@@ -59,7 +57,7 @@ namespace renmeTec {
         /// This class keeps no camera state and does no X wrapping; worldOrigin is stored but none
         /// of the code here adds it to positions.
         /// </summary>
-        public WorldSpace2D(HexSpace logicSpace, const_float cell_size,
+        public WorldSpace2D(HexSpace logicSpace, float cell_size,
                         Vector2 worldOrigin) {
 
             _worldOrigin = worldOrigin;
