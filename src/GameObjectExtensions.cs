@@ -7,7 +7,7 @@ public static class GameObjectExtensions {
 	/// </summary>
 	public static T GetExistingComponent<T>(this GameObject go) where T : Component {
 		T component = go.GetComponent<T>();
-		if ((Component)component == null) {
+		if (component == null) {
 			throw new System.InvalidOperationException("GameObject '" + go.name + "' has no " + typeof(T).Name);
 		}
 		return component;
