@@ -49,15 +49,15 @@ internal class ttPingPongRotate : MonoBehaviour
             case Axis.axisX:
                 // X maps to Vector3.left, so positive angles turn the opposite way to a
                 // Vector3.right axis.
-                this._axis = Vector3.left;
+                _axis = Vector3.left;
                 break;
 
             case Axis.axisY:
-                this._axis = Vector3.up;
+                _axis = Vector3.up;
                 break;
 
             case Axis.axisZ:
-                this._axis = Vector3.forward;
+                _axis = Vector3.forward;
                 break;
 
 
@@ -75,23 +75,23 @@ internal class ttPingPongRotate : MonoBehaviour
         // swing and start rotation; a speed of 0 never starts.
         if (_speed == 0f)
         {
-            this._startRotation = base.transform.localRotation;
-            this._speed = speed;
-            this._angle = 0f;
-            this._dir = 1f;
+            _startRotation = transform.localRotation;
+            _speed = speed;
+            _angle = 0f;
+            _dir = 1f;
             // Total swing, e.g. angleRange 30 and angleRangeRandom 10 give 25 to 35 degrees.
-            this._angleMax = angleRange + UnityEngine.Random.Range(-angleRangeRandom * 0.5f, angleRangeRandom * 0.5f);
+            _angleMax = angleRange + UnityEngine.Random.Range(-angleRangeRandom * 0.5f, angleRangeRandom * 0.5f);
             if (randomStart)
             {
-                this._angle = UnityEngine.Random.Range(-_angleMax * 0.5f, _angleMax * 0.5f);
-                base.transform.localRotation = _startRotation * Quaternion.AngleAxis(_angle, _axis);
+                _angle = UnityEngine.Random.Range(-_angleMax * 0.5f, _angleMax * 0.5f);
+                transform.localRotation = _startRotation * Quaternion.AngleAxis(_angle, _axis);
             }
         }
     }
 
     public void stop()
     {
-        this._speed = 0f;
+        _speed = 0f;
     }
 
     private void Update()
@@ -107,28 +107,28 @@ internal class ttPingPongRotate : MonoBehaviour
 
         // Degrees advance by speed times 2π per second, e.g. speed 1 moves about 6.28 degrees a
         // second.
-        this._angle += angleSpeed * (2 * Mathf.PI) * deltaTime;
+        _angle += angleSpeed * (2 * Mathf.PI) * deltaTime;
 
         if (angleSpeed > 0f)
         {
             // Clamping to the limit stops an overshoot from a long frame carrying past the range.
             if (_angle >= _angleMax * 0.5f)
             {
-                base.transform.localRotation = _startRotation * Quaternion.AngleAxis(_angleMax * 0.5f, _axis);
-                this._dir = -1f;
-                this._angle = _angleMax * 0.5f;
+                transform.localRotation = _startRotation * Quaternion.AngleAxis(_angleMax * 0.5f, _axis);
+                _dir = -1f;
+                _angle = _angleMax * 0.5f;
             }
         }
         else
         {
             if (_angle <= -_angleMax * 0.5f)
             {
-                base.transform.localRotation = _startRotation * Quaternion.AngleAxis(-_angleMax * 0.5f, _axis);
-                this._dir = 1f;
-                this._angle = -_angleMax * 0.5f;
+                transform.localRotation = _startRotation * Quaternion.AngleAxis(-_angleMax * 0.5f, _axis);
+                _dir = 1f;
+                _angle = -_angleMax * 0.5f;
             }
         }
 
-        base.transform.localRotation = _startRotation * Quaternion.AngleAxis(_angle, _axis);
+        transform.localRotation = _startRotation * Quaternion.AngleAxis(_angle, _axis);
     }
 }
