@@ -79,11 +79,11 @@ public class Game : MonoBehaviour {
 	[HideInInspector]
 	public int secondsWithoutMistakes;
 	/// <summary>
-	/// The float casts avoid integer division. The starting credit of 50 out of 100 gives 0.5.
+	/// The float cast avoids integer division. The starting credit of 50 out of 100 gives 0.5.
 	/// </summary>
 	public float creditPercent {
 		get {
-			return (float)credit / (float)maxCredit;
+			return (float)credit / maxCredit;
 		}
 	}
 		
