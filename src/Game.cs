@@ -701,15 +701,15 @@ public class Game : MonoBehaviour {
 	IEnumerator DispatchVehicle(string startPos, string destination, string endPoint, Airplane vPlane, ActionBar.actions planeAction) {
 		GameObject aVehicle = null;
 		
-		bool specialCase = false;
+		bool isCargoTrain = false;
 		// startPos must name an object in the scene.
 		var origin = GameObject.Find(startPos).transform.position;
 		
 		switch (planeAction)
 		{
 		case ActionBar.actions.Bus:  	aVehicle = Instantiate(GetResourceByName("Bus"), Vector3.zero, Quaternion.identity) as GameObject; break;  
-		case ActionBar.actions.Bags: 	aVehicle = Instantiate(GetResourceByName("CargoD"), Vector3.zero, Quaternion.identity) as GameObject; specialCase = true; break; 
-		case ActionBar.actions.Package:	aVehicle = Instantiate(GetResourceByName("CargoA"), Vector3.zero, Quaternion.identity) as GameObject; specialCase = true; break; 
+		case ActionBar.actions.Bags: 	aVehicle = Instantiate(GetResourceByName("CargoD"), Vector3.zero, Quaternion.identity) as GameObject; isCargoTrain = true; break; 
+		case ActionBar.actions.Package:	aVehicle = Instantiate(GetResourceByName("CargoA"), Vector3.zero, Quaternion.identity) as GameObject; isCargoTrain = true; break; 
 		case ActionBar.actions.Meal:  	aVehicle = Instantiate(GetResourceByName("FoodTruck"), Vector3.zero, Quaternion.identity) as GameObject; break;  
 		case ActionBar.actions.Gas: 	aVehicle = Instantiate(GetResourceByName("GasTruck"), Vector3.zero, Quaternion.identity) as GameObject; break; 
 		case ActionBar.actions.DeIce: 	aVehicle = Instantiate(GetResourceByName("DeIcer"), Vector3.zero, Quaternion.identity) as GameObject; break; 
@@ -744,7 +744,7 @@ public class Game : MonoBehaviour {
 			
 			yield return StartCoroutine(aVehicleComponent.MoveV(destination, endPoint, false, true));
 		}
-		else if(specialCase)
+		else if(isCargoTrain)
 		{
 			// Cargo trains are moved child by child. Only the child named "Head" drives, and the
 			// wagons follow it.
@@ -1155,7 +1155,7 @@ public class Game : MonoBehaviour {
 	{
 		ActionBar.actions[] basicActions;
 		
-		var all = false;
+		var anyPicked = false;
 		
 		if(isHelicopter) {
 			basicActions = new ActionBar.actions[] {
@@ -1194,12 +1194,12 @@ public class Game : MonoBehaviour {
 		// Repeats until at least one optional task is picked. One pass picks none with chance
 		// 0.6^4 ≈ 0.13, so a second pass may be needed. Picks from every pass that runs are kept,
 		// in list order.
-		while(!all) {
+		while(!anyPicked) {
 			for(var i = 0; i < randomActions.Length; i++) {
 				if(UnityEngine.Random.value < 0.4) {
 					queue.Enqueue(ActionBar.actions.Atention);
 					queue.Enqueue(randomActions[i]);
-					all = true;
+					anyPicked = true;
 				}
 			}
 		}
@@ -1227,16 +1227,16 @@ public class Game : MonoBehaviour {
 	/// </summary>
 	UnityEngine.Object GetResourceByName(string resourceName)
 	{
-		string folderName = string.Empty;
+		string resourcePath = string.Empty;
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
-			folderName = string.Format("{0}/{1}{2}", MOBILE_RESOURCES_FOLDER, deviceSuffix, resourceName);
+			resourcePath = string.Format("{0}/{1}{2}", MOBILE_RESOURCES_FOLDER, deviceSuffix, resourceName);
 		}
 		else
 		{
-			folderName = string.Format("{0}/{1}{2}", DESKTOP_RESOURCES_FOLDER, deviceSuffix, resourceName);
+			resourcePath = string.Format("{0}/{1}{2}", DESKTOP_RESOURCES_FOLDER, deviceSuffix, resourceName);
 		}
 		
-		return Resources.Load(folderName);
+		return Resources.Load(resourcePath);
 	}
 }
