@@ -2,14 +2,14 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// One-second tick timer that raises OnLapComplete every laps seconds.
+/// One-second tick timer that raises OnLapComplete every lapSeconds seconds.
 /// </summary>
 public class Cron : MonoBehaviour {
 
 	public delegate void LapEventHandler();
 	public event LapEventHandler OnLapComplete;
 	
-	private int laps;
+	private int lapSeconds;
 	private bool paused;
 	private int seconds;
 	private bool timerRunning;
@@ -32,7 +32,7 @@ public class Cron : MonoBehaviour {
 		// A second start while the timer runs is ignored, so only one coroutine is counting.
 		if (timerRunning) return;
 
-		laps = lap;
+		lapSeconds = lap;
 		seconds = 0;
 		timerRunning = true;
 		paused = false;
@@ -74,9 +74,9 @@ public class Cron : MonoBehaviour {
 		{
 			yield return new WaitForSeconds (1);
 			seconds++;
-			// Raises the event when seconds reaches a multiple of laps; laps of 0 throws
+			// Raises the event when seconds reaches a multiple of lapSeconds; lapSeconds of 0 throws
 			// DivideByZeroException.
-			if  (seconds == 0 || (seconds % laps != 0 )); // nothing 
+			if  (seconds == 0 || (seconds % lapSeconds != 0 )); // nothing 
 			else
 			{
 				seconds = 0;
