@@ -170,8 +170,8 @@ public class Airplane : MonoBehaviour {
 			
 		// Both forwards must be unit length for Acos to return the true angle; the sign comes from
 		// the cross product's y, so the result spans -180 to 180 degrees.
-		float angle = Vector3.Dot(originForward, targetForward);
-		float bearing = Mathf.Acos(angle) * Mathf.Rad2Deg;
+		float dot = Vector3.Dot(originForward, targetForward);
+		float bearing = Mathf.Acos(dot) * Mathf.Rad2Deg;
 
 		Vector3 cross = Vector3.Cross(originForward, targetForward);
 		if (cross.y < 0) {
