@@ -692,7 +692,7 @@ public class Airplane : MonoBehaviour {
 		
 		// Length is estimated from 10 straight chords in the xz plane, ignoring height.
 		for (int i = 0; i <= precision; i++) {	//Pega o tamanho da bezier
-			t = (float)i / (float)precision;
+			t = (float)i / precision;
 			currentPos.x = CubicBezier(points[0].x, controls[0].x, points[1].x, controls[1].x, t);
 			currentPos.y = CubicBezier(points[0].z, controls[0].z, points[1].z, controls[1].z, t);
 			if (i > 0) {
@@ -712,7 +712,7 @@ public class Airplane : MonoBehaviour {
 		lastPos = new Vector2();
 		
 		for (int i = 0; i <= precision; i++) {	//Pega o tamanho da bezier
-			t = (float)i / (float)precision;
+			t = (float)i / precision;
 			currentPos.x = QuadraticBezier(points[0].x, points[1].x, control.x, t);
 			currentPos.y = QuadraticBezier(points[0].z, points[1].z, control.z, t);
 			if (i > 0) {
