@@ -77,18 +77,18 @@ public class Node : MonoBehaviour {
 				waiting = false;
 				// Search order: device-specific mark, device-specific mark 2, then the plain
 				// names; the first found wins.
-				Transform tmp = transform.Find (Game.deviceSuffix+"TapMark");
-				if (tmp == null) {
-						tmp = transform.Find (Game.deviceSuffix+"TapMark2");
+				Transform tapMark = transform.Find (Game.deviceSuffix+"TapMark");
+				if (tapMark == null) {
+						tapMark = transform.Find (Game.deviceSuffix+"TapMark2");
 				}
-				if (tmp == null) {
-						tmp = transform.Find ("TapMark");		
+				if (tapMark == null) {
+						tapMark = transform.Find ("TapMark");		
 				}
-				if (tmp == null) {
-						tmp = transform.Find ("TapMark2");
+				if (tapMark == null) {
+						tapMark = transform.Find ("TapMark2");
 				}
-				if (tmp != null) {
-						target = tmp.gameObject;
+				if (tapMark != null) {
+						target = tapMark.gameObject;
 				}
 	
 				if (target != null) {	
