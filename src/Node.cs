@@ -93,7 +93,7 @@ public class Node : MonoBehaviour {
 	
 				if (target != null) {	
 
-                    ((NodeTarget)(this.gameObject.AddComponent(typeof(NodeTarget)))).node=this; 
+                    this.gameObject.AddComponent<NodeTarget>().node=this; 
 				}
 		}
 	void  Start (){
