@@ -315,15 +315,15 @@ public class Vehicle : MonoBehaviour {
 		float t;
 		float length =0;
 		int curveResolution = 10;
-		Vector2 B = new Vector2 ();
+		Vector2 lastPos = new Vector2 ();
 		for (int i=0; i<=curveResolution; i++) {
 			t = i/(float)curveResolution;
-			Vector2 A;
-			A.x = QuadraticBezier(points[0].x, points[1].x, control.x, t);
-			A.y = QuadraticBezier(points[0].z, points[1].z, control.z, t);
+			Vector2 currentPos;
+			currentPos.x = QuadraticBezier(points[0].x, points[1].x, control.x, t);
+			currentPos.y = QuadraticBezier(points[0].z, points[1].z, control.z, t);
 			if (i>0){
-				length+= Vector2.Distance(A,B);}
-			B = A;}
+				length+= Vector2.Distance(currentPos,lastPos);}
+			lastPos = currentPos;}
 		
 		return length;
 	}
@@ -332,15 +332,15 @@ public class Vehicle : MonoBehaviour {
 		float t;
 		float length =0;
 		int curveResolution = 10;
-		Vector2 B = new Vector2 ();
+		Vector2 lastPos = new Vector2 ();
 		for (int i=0; i<=curveResolution; i++) {
 			t = i/(float)curveResolution;
-			Vector2 A;
-			A.x = CubicBezier(points[0].x, controls[0].x, points[1].x, controls[1].x, t);
-			A.y = CubicBezier(points[0].z, controls[0].z, points[1].z, controls[1].z, t);
+			Vector2 currentPos;
+			currentPos.x = CubicBezier(points[0].x, controls[0].x, points[1].x, controls[1].x, t);
+			currentPos.y = CubicBezier(points[0].z, controls[0].z, points[1].z, controls[1].z, t);
 			if (i>0){
-				length+= Vector2.Distance(A,B);}
-			B = A;}
+				length+= Vector2.Distance(currentPos,lastPos);}
+			lastPos = currentPos;}
 		
 		return length;
 	}
