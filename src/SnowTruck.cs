@@ -143,9 +143,9 @@ public class SnowTruck : MonoBehaviour
     {
         Game.instance.weather.OnStationChange -= this.EndOfWinter;
 
-        var temp = this.transform.localPosition;
+        var position = this.transform.localPosition;
         // Jumps to the end; the driving position follows, so a drive still running arrives there.
-        this.transform.localPosition = new Vector3(temp.x, temp.y, positionEndZ);
+        this.transform.localPosition = new Vector3(position.x, position.y, positionEndZ);
         this.localPosition = this.transform.localPosition;
 
         this.DelayedDeactivate();
