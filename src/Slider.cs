@@ -77,15 +77,15 @@ public class Slider : MonoBehaviour
 		// Moved first touch, and both can run in one frame.
 		if (isSliding && Input.GetMouseButton(0))
 		{
-			Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Vector3 position = indicator.position;
 			if (orientation == Orientation.Horizontal)
 			{
-				position.x = Mathf.Clamp(vector.x, minPosition.x, maxPosition.x);
+				position.x = Mathf.Clamp(pointer.x, minPosition.x, maxPosition.x);
 			}
 			else if (orientation == Orientation.Vertical)
 			{
-				position.y = Mathf.Clamp(vector.y, minPosition.y, maxPosition.y);
+				position.y = Mathf.Clamp(pointer.y, minPosition.y, maxPosition.y);
 			}
 			indicator.transform.position = position;
 			CalculateValue();
@@ -99,17 +99,17 @@ public class Slider : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector2 = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-		Vector3 position2 = indicator.position;
+		Vector3 touchPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+		Vector3 newPosition = indicator.position;
 		if (orientation == Orientation.Horizontal)
 		{
-			position2.x = Mathf.Clamp(vector2.x, minPosition.x, maxPosition.x);
+			newPosition.x = Mathf.Clamp(touchPoint.x, minPosition.x, maxPosition.x);
 		}
 		else if (orientation == Orientation.Vertical)
 		{
-			position2.y = Mathf.Clamp(vector2.y, minPosition.y, maxPosition.y);
+			newPosition.y = Mathf.Clamp(touchPoint.y, minPosition.y, maxPosition.y);
 		}
-		indicator.transform.position = position2;
+		indicator.transform.position = newPosition;
 		CalculateValue();
 		sliderMeter.UpdateMeter(currentValue);
 		if (this.OnSliding != null)
@@ -126,17 +126,17 @@ public class Slider : MonoBehaviour
 	{
 		if (orientation == Orientation.Horizontal)
 		{
-			Vector3 vector = indicator.transform.position;
-			vector += new Vector3(delta.x, 0f, 0f);
-			vector.x = Mathf.Clamp(vector.x, minPosition.x, maxPosition.x);
-			indicator.transform.position = vector;
+			Vector3 position = indicator.transform.position;
+			position += new Vector3(delta.x, 0f, 0f);
+			position.x = Mathf.Clamp(position.x, minPosition.x, maxPosition.x);
+			indicator.transform.position = position;
 		}
 		else if (orientation == Orientation.Vertical)
 		{
-			Vector3 vector2 = indicator.transform.position;
-			vector2 += new Vector3(0f, delta.y, 0f);
-			vector2.y = Mathf.Clamp(vector2.y, minPosition.y, maxPosition.y);
-			indicator.transform.position = vector2;
+			Vector3 position = indicator.transform.position;
+			position += new Vector3(0f, delta.y, 0f);
+			position.y = Mathf.Clamp(position.y, minPosition.y, maxPosition.y);
+			indicator.transform.position = position;
 		}
 	}
 
@@ -198,13 +198,13 @@ public class Slider : MonoBehaviour
 		{
 			// The value is not clamped here, so anything outside 0..1 puts the indicator beyond
 			// the track.
-			float d = (maxPosition.x - minPosition.x) * value;
-			indicator.transform.position = minPosition + new Vector3(d, 0f, 0f);
+			float offset = (maxPosition.x - minPosition.x) * value;
+			indicator.transform.position = minPosition + new Vector3(offset, 0f, 0f);
 		}
 		else
 		{
-			float d2 = (maxPosition.y - minPosition.y) * value;
-			indicator.transform.position = minPosition + new Vector3(0f, d2, 0f);
+			float offset = (maxPosition.y - minPosition.y) * value;
+			indicator.transform.position = minPosition + new Vector3(0f, offset, 0f);
 		}
 		// The meter is updated, but no slide event is raised.
 		sliderMeter.UpdateMeter(value);
