@@ -126,9 +126,9 @@ public class Menu : MonoBehaviour
     {
         // Always loads the iPad_ prefab, whatever deviceSuffix is. The new screen is created
         // before the old one is destroyed.
-        GameObject gameObject = Instantiate(Resources.Load("Menu/iPad_" + screen)) as GameObject;
+        GameObject newScreen = Instantiate(Resources.Load("Menu/iPad_" + screen)) as GameObject;
         Destroy(currentScreen);
-        currentScreen = gameObject;
+        currentScreen = newScreen;
         currentScreen.transform.parent = transform;
     }
 
