@@ -17,7 +17,7 @@ public class GameOver : MonoBehaviour
     {
         SetValue(recentScoreText, Stats.score);
         SetValue(mostAircraftText, Stats.aircraftSentOff);
-        gameLengthText.text = string.Format(@"{0:mm\:ss}", TimeSpan.FromSeconds((double) Stats.gameLength));
+        gameLengthText.text = string.Format(@"{0:mm\:ss}", TimeSpan.FromSeconds(Stats.gameLength));
         // This comparison runs before SaveStats below, so it sees the high score as it stood when
         // the screen opened.
         if (Stats.score > Stats.highScore)
@@ -47,7 +47,7 @@ public class GameOver : MonoBehaviour
             value = 99999;
         }
         string str = value.ToString();
-        for (int i = 0; i < (5 - value.ToString().Count<char>()); i++)
+        for (int i = 0; i < (5 - value.ToString().Count()); i++)
         {
             str = "0" + str;
             text[i].GetComponent<Renderer>().material = greenMaterial;

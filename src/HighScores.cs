@@ -27,18 +27,18 @@ public class HighScores : MonoBehaviour
         SetValue(mostAircraftsText,         Stats.mostAircraft        );
 
         // Builds mm:ss by hand and drops the hours, so 3700 seconds shows "01:40".
-        TimeSpan span = TimeSpan.FromSeconds((double) Stats.longestGame);
+        TimeSpan span = TimeSpan.FromSeconds(Stats.longestGame);
         
         string minutesString = span.Minutes.ToString();
         
-        if (span.Minutes.ToString().Count<char>() == 1)
+        if (span.Minutes.ToString().Count() == 1)
         {
             minutesString = "0" + minutesString;
         }
         
         minutesString = minutesString + ":";
         
-        if (span.Seconds.ToString().Count<char>() == 1)
+        if (span.Seconds.ToString().Count() == 1)
         {
             minutesString = minutesString + "0" + span.Seconds;
         }
@@ -75,7 +75,7 @@ public class HighScores : MonoBehaviour
         if (value > 0)
         {
             str = value.ToString();
-            num = value.ToString().Count<char>();
+            num = value.ToString().Count();
         }else
         {
             num = 0;

@@ -14,7 +14,7 @@ public class NewGameOverMenu : UIController
 	    recentScoreText.ApplyHelper();
 	    mostAircraftText.text = Stats.aircraftSentOff.ToString();
 	    mostAircraftText.ApplyHelper();
-	    System.TimeSpan span = System.TimeSpan.FromSeconds((double)Stats.gameLength);
+	    System.TimeSpan span = System.TimeSpan.FromSeconds(Stats.gameLength);
 	    // Includes hours, so 3725 seconds shows "01:02:05".
 	    gameLengthText.text = span.Hours.ToString("D2") + ":" + span.Minutes.ToString("D2") + ":" + span.Seconds.ToString("D2");
 	    if (Stats.score > Stats.highScore)

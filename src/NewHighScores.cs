@@ -26,7 +26,7 @@ public class NewHighScores : UIController
         SetValue(aircraftSentOffText, Stats.totalAircraftSentOff);
         SetValue(aircraftServicedText, Stats.totalAircraftServiced);
         SetValue(mostAircraftsText, Stats.mostAircraft);
-        System.TimeSpan span = System.TimeSpan.FromSeconds((double)Stats.longestGame);
+        System.TimeSpan span = System.TimeSpan.FromSeconds(Stats.longestGame);
 		longestGameText.text = span.Hours.ToString("D2") + ":" + span.Minutes.ToString("D2") + ":" + span.Seconds.ToString("D2");
     }
 	
