@@ -46,15 +46,15 @@ public class GameOver : MonoBehaviour
         {
             value = 99999;
         }
-        string str = value.ToString();
+        string digits = value.ToString();
         for (int i = 0; i < (5 - value.ToString().Count()); i++)
         {
-            str = "0" + str;
+            digits = "0" + digits;
             text[i].GetComponent<Renderer>().material = greenMaterial;
         }
         for (int j = 0; j < 5; j++)
         {
-            text[j].text = str[j].ToString();
+            text[j].text = digits[j].ToString();
         }
     }
 

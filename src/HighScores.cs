@@ -57,7 +57,7 @@ public class HighScores : MonoBehaviour
     }
 
     /// <summary>
-    /// A zero or negative value leaves num at 0, so all five meshes read "0" and turn green.
+    /// A zero or negative value leaves digitCount at 0, so all five meshes read "0" and turn green.
     /// Example: 1234 gives "01234" with only the first mesh green. Text needs at least five
     /// entries.
     /// </summary>
@@ -68,28 +68,28 @@ public class HighScores : MonoBehaviour
             value = 99999;
         }
 
-        string str = string.Empty;
+        string digits = string.Empty;
         
-        int num = 0;
+        int digitCount = 0;
         
         if (value > 0)
         {
-            str = value.ToString();
-            num = value.ToString().Count();
+            digits = value.ToString();
+            digitCount = value.ToString().Count();
         }else
         {
-            num = 0;
+            digitCount = 0;
         }
         
-        for (int i = 0; i < (5 - num); i++)
+        for (int i = 0; i < (5 - digitCount); i++)
         {
-            str = "0" + str;
+            digits = "0" + digits;
             text[i].GetComponent<Renderer>().material = greenMaterial;
         }
         
         for (int j = 0; j < 5; j++)
         {
-            text[j].text = str[j].ToString();
+            text[j].text = digits[j].ToString();
         }
     }
 
