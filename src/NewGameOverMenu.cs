@@ -25,9 +25,7 @@ public class NewGameOverMenu : UIController
 	    else
 	    {
 	        highScoreLabel.gameObject.SetActive(false);
-	        // 1 != 0 is always true, so lostTitle simply follows this object's own UILayer
-	        // visibility.
-	        lostTitle.show = 1 != 0 && GetComponent<UILayer>().show;
+	        lostTitle.show = GetComponent<UILayer>().show;
 	    }
 	}
 
