@@ -66,7 +66,6 @@ public class AchivementBanner : MonoBehaviour
     public void OnCompleted(Achivement ach)
     {
         Debug.Log("AchivementBanner -> Show");
-        var id = ach.id;
         ids.Enqueue(ach.id);
     }
 
