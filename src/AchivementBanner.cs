@@ -75,12 +75,12 @@ public class AchivementBanner : MonoBehaviour
         if (ids.Count > 0 && showTimer <= 0)
         {
             showTimer = showTime;
-            var s = GetTextByID(ids.Dequeue());
+            var id = GetTextByID(ids.Dequeue());
             // The icon index comes from the digits after the first three characters of the id, counted
             // from 1. An id that does not fit this layout throws here.
-            icon.sharedMaterial.SetTexture("_MainTex", icons[int.Parse(s.Remove(0, 3)) - 1]);
+            icon.sharedMaterial.SetTexture("_MainTex", icons[int.Parse(id.Remove(0, 3)) - 1]);
             // The queued id is the key into the localized text tables.
-            text.text = Game.localized ? Achivement.rusTexts[s] : Achivement.engTexts[s];
+            text.text = Game.localized ? Achivement.rusTexts[id] : Achivement.engTexts[id];
         }
         if (showTimer > 0)
         {
@@ -91,8 +91,8 @@ public class AchivementBanner : MonoBehaviour
     }
 
 
-    string GetTextByID(string s)
+    string GetTextByID(string id)
     {
-        return s;
+        return id;
     }
 }
