@@ -16,19 +16,19 @@ public class AchivementVIew : MonoBehaviour {
     private void OnEnable() {
         // Progress saved under the achievement id. A missing key reads as 0, so the achievement
         // shows as not done.
-        var tmp = PlayerPrefs.GetFloat(achivementID);
+        var progress = PlayerPrefs.GetFloat(achivementID);
         if (iconProgress) {
-            iconProgress.active = tmp < 1;
+            iconProgress.active = progress < 1;
         }
         if (iconDone) {
-            iconDone.active = tmp >= 1;
+            iconDone.active = progress >= 1;
         }
         if (progressBar) {
-            progressBar.progress = tmp;
+            progressBar.progress = progress;
         }
         foreach (var p in planeEditors) {
             // Done achievements show more opaque planes (0.9) than unfinished ones (0.5).
-            p.alpha = tmp >= 1 ? 0.9f : 0.5f;
+            p.alpha = progress >= 1 ? 0.9f : 0.5f;
         }
     }
 }
