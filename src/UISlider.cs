@@ -81,8 +81,8 @@ public class UISlider : UIElement, UIEventListener
 	{
 		get
 		{
-			Vector3 vector = position;
-			return new Rect(vector.x - size.x / 2f, vector.y - size.y / 2f, size.x, size.y);
+			Vector3 center = position;
+			return new Rect(center.x - size.x / 2f, center.y - size.y / 2f, size.x, size.y);
 		}
 	}
 
@@ -114,8 +114,8 @@ public class UISlider : UIElement, UIEventListener
 			}
 			// Progress is the touch's x offset from the bar origin over the plane width, clamped
 			// to 0..1. With the bar at x=2, width 4 and a touch at x=5, progress is 0.75.
-			float f = touch.ray.origin.x - progressBar.position.x;
-			barProgress = Mathf.Clamp01(f / planeSize.x);
+			float offset = touch.ray.origin.x - progressBar.position.x;
+			barProgress = Mathf.Clamp01(offset / planeSize.x);
 			if (onMove != null)
 			{
 				onMove(this);
@@ -167,10 +167,10 @@ public class UISlider : UIElement, UIEventListener
 
 	private void RecalculatePositions()
 	{
-		Vector3 vector = position;
+		Vector3 pos = position;
 		// The handle moves against direction.x. Facing right with progress 0.5 and width 4, it
 		// sits at bar x minus 2.
-		vector.x = progressBar.position.x + progress * planeSize.x * (0f - direction.x);
-		position = vector;
+		pos.x = progressBar.position.x + progress * planeSize.x * (0f - direction.x);
+		position = pos;
 	}
 }
