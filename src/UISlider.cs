@@ -170,7 +170,7 @@ public class UISlider : UIElement, UIEventListener
 		Vector3 pos = position;
 		// The handle moves against direction.x. Facing right with progress 0.5 and width 4, it
 		// sits at bar x minus 2.
-		pos.x = progressBar.position.x + progress * planeSize.x * (0f - direction.x);
+		pos.x = progressBar.position.x + progress * planeSize.x * -direction.x;
 		position = pos;
 	}
 }
