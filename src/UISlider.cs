@@ -34,7 +34,7 @@ public class UISlider : UIElement, UIEventListener
 		{
 			if (directionCache == Vector3.zero)
 			{
-				directionCache = ((progressBar.GetComponent<MutablePlaneEditor>().uvAnchor != 0) ? Vector3.right : Vector3.left);
+				directionCache = progressBar.GetComponent<MutablePlaneEditor>().uvAnchor != 0 ? Vector3.right : Vector3.left;
 			}
 			return directionCache;
 		}
@@ -48,7 +48,7 @@ public class UISlider : UIElement, UIEventListener
 		}
 		set
 		{
-			progress = (progressBar.progress = value);
+			progress = progressBar.progress = value;
 			RecalculatePositions();
 		}
 	}
