@@ -14,10 +14,6 @@ public class AchivementBanner : MonoBehaviour
     float showTimer;
     public TextMesh text;
 
-    public AchivementBanner()
-    {
-    }
-
     void Start()
     {
         // Achievements are components on the object tagged "Achivement". Without that object the

@@ -10,9 +10,6 @@ public class AchivementVIew : MonoBehaviour {
     public PlaneEditor[] planeEditors;
     public UIProgressBar progressBar;
 
-    public AchivementVIew() {
-    }
-
     private void OnEnable() {
         // Progress saved under the achievement id. A missing key reads as 0, so the achievement
         // shows as not done.
