@@ -36,7 +36,7 @@ public class AircraftRepaired : Achivement
 	{
         if (!complete) {
             // Set from the running total rather than added to: 3 serviced of 10 gives 0.3.
-            progress = (float)Stats.aircraftServiced / (float)count;
+            progress = (float)Stats.aircraftServiced / count;
         }
 	}
 	void OnDestroy()

@@ -178,7 +178,7 @@ public class GameCenterController : MonoBehaviour {
     public void ReportAchivements() {
         foreach (Achivement a in localAchivements.Values) {
             // Progress 0..1 is sent as a percent, so 0.25 is sent as 25.
-            Social.ReportProgress(a.id, (double) (a.progress * 100), null);
+            Social.ReportProgress(a.id, a.progress * 100, null);
         }
     }
 
