@@ -81,7 +81,7 @@ public class GameCenterController : MonoBehaviour {
             string leaderboard = "Leaderboard:\n";
 
 		
-            System.Collections.Generic.List<string> userIds = new System.Collections.Generic.List<string>();
+            List<string> userIds = new List<string>();
             foreach (IScore score in scores) {
                 userIds.Add(score.userID);
                 leaderboard += "\t" + score.userID + " " + score.formattedValue + " " + score.date + "\n";
