@@ -70,18 +70,18 @@ public class GameCenter : GameServices {
     void OnScoresLoad(IScore[] scores) {
         loaded = false;
         if (scores.Length > 0) {
-            var s = "Leaderboard:\n";
-            var l = new List<string>();
+            var leaderboard = "Leaderboard:\n";
+            var userIds = new List<string>();
             foreach (var item in scores) {
                 // The user ids are collected in score order so the names can be looked up in one
                 // request.
-                l.Add(item.userID);
-                s += "\t" +
+                userIds.Add(item.userID);
+                leaderboard += "\t" +
                      item.userID + " " +
                      item.formattedValue + " " +
                      item.date + "\n";
             }
-            GetUserNames(l.ToArray());
+            GetUserNames(userIds.ToArray());
         }
         else {
             Debug.Log("No scores loaded");
