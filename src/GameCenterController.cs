@@ -118,14 +118,14 @@ public class GameCenterController : MonoBehaviour {
     /// </summary>
     public string GetUserName(string userID) {
         Debug.Log("Getting User With id: " + userID);
-        string[] dude = {userID};
+        string[] ids = {userID};
 
         string name = "none";
 
         lock (name) {
 
             if (platform != null)
-                platform.LoadUsers(dude, (users) => {
+                platform.LoadUsers(ids, (users) => {
                     Debug.Log(users[0].userName);
                     name = users[0].userName;
                 });
