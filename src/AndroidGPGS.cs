@@ -67,9 +67,9 @@ public class AndroidGPGS : GameServices {
         }
 
         // Sync local and global achivements.
-        var list = PlayGameServices.getAllAchievementMetadata();
+        var allMetadata = PlayGameServices.getAllAchievementMetadata();
 
-        foreach (var item in list) {
+        foreach (var item in allMetadata) {
             var hasSteps = item.numberOfSteps > 0;
             double progress = 0;
             if (hasSteps) {
@@ -146,14 +146,14 @@ public class AndroidGPGS : GameServices {
     void loadScoresSucceededEvent(List<GPGScore> scores) {
         // Names are rebuilt from scratch for each load and kept in the same order as the scores.
         users.Clear();
-        var list = new List<LeaderboardPlayer>();
+        var players = new List<LeaderboardPlayer>();
         foreach (var item in scores) {
             users.Add(item.displayName);
-            list.Add(new LeaderboardPlayer(item.playerId, item.displayName, (long)item.value));
+            players.Add(new LeaderboardPlayer(item.playerId, item.displayName, (long)item.value));
         }
         loaded = true;
         if (worldScores) {
-            StartCoroutine(worldScores.SetLeaders(this, list.ToArray()));
+            StartCoroutine(worldScores.SetLeaders(this, players.ToArray()));
         }
     }
 
