@@ -4,9 +4,6 @@ using System.Linq;
 using UnityEngine;
 
 public class AndroidGPGS : GameServices {
-    public AndroidGPGS() {
-    }
-
     public override void Init() {
         PlayGameServices.enableDebugLog(true);
         PlayGameServices.authenticate();

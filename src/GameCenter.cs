@@ -8,9 +8,6 @@ public class GameCenter : GameServices {
     readonly IAchievement[] globalAchivements;
     ISocialPlatform platform;
 
-    public GameCenter() {
-    }
-
     public override void Init() {
         platform = new GameCenterPlatform();
         Social.localUser.Authenticate(OnAuthenticated);

@@ -4,9 +4,6 @@ public class GameCenterAddictedButton : MonoBehaviour {
     public UIButton btn;
     public GameObject soonBaner;
 
-    public GameCenterAddictedButton() {
-    }
-
     private void Start() {
         // The button is enabled only on iOS and Android players. The placeholder banner is hidden
         // on every platform.

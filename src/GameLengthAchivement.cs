@@ -3,9 +3,6 @@ using UnityEngine;
 public class GameLengthAchivement : Achivement {
     public float targetTime;
 
-    public GameLengthAchivement() {
-    }
-
     private void FixedUpdate() {
         if (Game.isPlaying && !complete) {
             // targetTime is in minutes and gameLength is in seconds: a target of 5 needs a

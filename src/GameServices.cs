@@ -12,9 +12,6 @@ public abstract class GameServices : MonoBehaviour {
     public List<string> users;
     public WorldScores worldScores;
 
-    protected GameServices() {
-    }
-
     public abstract void ShowLeaderboard();
 
     public abstract void Init();

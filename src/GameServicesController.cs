@@ -8,9 +8,6 @@ public class GameServicesController : MonoBehaviour {
     public GameServices iosGameServices;
     public UIStatesController uiCtrl;
 
-    public GameServicesController() {
-    }
-
     void Start() {
         // Game Center on the iPhone player, the Android service elsewhere.
         currentGameServices = Application.platform == RuntimePlatform.IPhonePlayer ? iosGameServices : androidGameServices;

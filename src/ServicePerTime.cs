@@ -11,10 +11,6 @@ public class ServicePerTime : Achivement
     /// </summary>
     readonly List<int> timeQueue = new List<int>();
 
-    public ServicePerTime()
-    {
-    }
-
     void Awake()
     {
         Game.onServed += OnServed;

@@ -9,10 +9,6 @@ public class SucessGameCounter : Achivement
 	public int successGameLength = 10;
 	public int targetGameCount;
 	
-	public SucessGameCounter()
-	{
-	}
-	
 	void Update()
 	{
 		if(!Game.isPlaying && !active)

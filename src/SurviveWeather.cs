@@ -6,9 +6,6 @@ public class SurviveWeather : Achivement {
     public bool surviveWinter;
 
 
-    public SurviveWeather() {
-    }
-
     /// <summary>
     /// Subscribes on Awake and unsubscribes in OnDestroy, so the static event never keeps a handler
     /// for a destroyed component.
