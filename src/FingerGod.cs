@@ -18,10 +18,9 @@ public class FingerGod : MonoBehaviour
     /// Awake
     void Awake()
     {
-        // Only colliders on the Finger and HUD layers are hit by the finger casts; the & 31 keeps
-        // the shift count within 0..31.
+        // Only colliders on the Finger and HUD layers are hit by the finger casts.
         fingerMask = 1 << LayerMask.NameToLayer("Finger");
-        fingerMask = fingerMask | (1 << (LayerMask.NameToLayer("HUD") & 31));
+        fingerMask = fingerMask | (1 << LayerMask.NameToLayer("HUD"));
     }
 
     /// Палец ткнул на устройство
