@@ -9,9 +9,6 @@ public class AudioManager : MonoBehaviour {
     public AudioSource gameFX;
     public AudioSource storm;
 
-    public AudioManager() {
-    }
-
     void Awake() {
         // The last AudioManager to wake becomes the static instance.
         instance = this;

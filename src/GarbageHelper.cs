@@ -5,9 +5,6 @@ public class GarbageHelper : MonoBehaviour {
     public float time;
     float timer;
 
-    public GarbageHelper() {
-    }
-
     void Start() {
         timer = time;
     }

@@ -4,10 +4,6 @@ public class LoadingIndicator : AObject
    public float angle;
 	
 	
-	public LoadingIndicator ()
-	{
-	}
-	
 	void Start ()
 	{
 		
