@@ -69,7 +69,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job01_PlanesLandOnRunwayAThenBAfterTheAlertAndWaitWithTheParkIcon()
+	public void PlanesLandOnRunwayAThenBAfterTheAlertAndWaitWithTheParkIcon()
 	{
 		// As a phone: the Mobile resources.
 		Play(Game.Level.hard, "Android");
@@ -84,7 +84,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job02_AClickedPlaneShowsTheFreeStandsAndTaxisToTheChosenOne()
+	public void AClickedPlaneShowsTheFreeStandsAndTaxisToTheChosenOne()
 	{
 		Play();
 		Assert.True(Until(() => At("71") != null, 20));
@@ -107,7 +107,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job03_TheActionBarSendsTheRightSizedVehicleAndAWrongSizeIsAMistake()
+	public void TheActionBarSendsTheRightSizedVehicleAndAWrongSizeIsAMistake()
 	{
 		Play();
 		var plane = Park("71", "S2");
@@ -140,7 +140,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job04_AFaultLandingIsRepairedAtTheServiceNodeWithTheFastBonus()
+	public void AFaultLandingIsRepairedAtTheServiceNodeWithTheFastBonus()
 	{
 		Play();
 		UnityEngine.Random.InitState(2);
@@ -161,7 +161,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job05_AReadyPlaneTakesOffFromTheCloserRunwayAndScores()
+	public void AReadyPlaneTakesOffFromTheCloserRunwayAndScores()
 	{
 		Play();
 		var a = Park("71", "S3");
@@ -179,7 +179,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job06_AHelicopterLandsOnThePadWithItsRotorAndDeparts()
+	public void AHelicopterLandsOnThePadWithItsRotorAndDeparts()
 	{
 		Play(Game.Level.easy);
 		Assert.True(Until(() => At("330") != null, 90));
@@ -205,7 +205,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job07_TheA380CountdownForcesItsLandingWithTheFlashingAlert()
+	public void TheA380CountdownForcesItsLandingWithTheFlashingAlert()
 	{
 		Play();
 		NoSpawns();
@@ -229,7 +229,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job08_WinterAndNightBringSnowTrucksDeIcingAndLightsThenPass()
+	public void WinterAndNightBringSnowTrucksDeIcingAndLightsThenPass()
 	{
 		Play();
 		var plane = Park("71", "S2");
@@ -303,7 +303,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job09_TheHudCountsTimeAndScoreAndItsButtonPausesUnderTheMenu()
+	public void TheHudCountsTimeAndScoreAndItsButtonPausesUnderTheMenu()
 	{
 		Play();
 		Game.isPlaying = true;
@@ -328,7 +328,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job10_ALapWithTenPendingPlanesPaysTheBonus()
+	public void ALapWithTenPendingPlanesPaysTheBonus()
 	{
 		Play();
 		// Landed planes parked until ten are pending.
@@ -349,7 +349,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job11_ACollisionEndsTheGameWithTheBlinkAndTheSavedGameOverScreen()
+	public void ACollisionEndsTheGameWithTheBlinkAndTheSavedGameOverScreen()
 	{
 		Play();
 		int games = Stats.gamesCount;
@@ -366,7 +366,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void Job12_VehiclesWaitForMovingVehiclesAheadAndResolveAStandoff()
+	public void VehiclesWaitForMovingVehiclesAheadAndResolveAStandoff()
 	{
 		Play();
 		NoSpawns();
