@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 24 to 27: start-up, the debug GUIs, FingerGod's routing and the scene dressing.</summary>
+/// <summary>Start-up, the debug GUIs, FingerGod's routing and the scene dressing.</summary>
 public class AppJobsTests
 {
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using A = ActionBar.actions;
 
-/// <summary>Jobs 1-12: the game scene "iPad_Game" played through its objects, and the rules they rest on.</summary>
+/// <summary>The game scene "iPad_Game" played through its objects, and the rules they rest on.</summary>
 public class GameJobsTests
 {
 	static Game G => Game.instance;

@@ -2,7 +2,7 @@ using renmeTec;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 28: the renmeTec and math libraries (hex world spaces, Range and RangeF, mean averages).</summary>
+/// <summary>The renmeTec and math libraries (hex world spaces, Range and RangeF, mean averages).</summary>
 public class LibraryTests
 {
 	static readonly IPoint2[] Cells = { new IPoint2(0, 0), new IPoint2(3, 0), new IPoint2(1, 1), new IPoint2(3, 1), new IPoint2(2, 2), new IPoint2(0, 3) };

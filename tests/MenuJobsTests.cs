@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-/// <summary>Jobs 13-19 and 21-23: the new-style menu "iPad_Menu", the achievements and the game services.</summary>
+/// <summary>The new-style menu "iPad_Menu", the achievements and the game services.</summary>
 public class MenuJobsTests
 {
 	static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
@@ -67,7 +67,7 @@ public class MenuJobsTests
 		Assert.NotNull(Game.instance);
 		Assert.Null(Find<UIManager>());
 
-		// Over a game (job 9 continues it), Continue is on and the menu's listener off.
+		// Over a game (the game tests' HUD test continues it), Continue is on and the menu's listener off.
 		World.Click("MenuButton");
 		Host.Step();
 		menu = Find<NewMenu>();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: the old-style Menu with its Button2 screens from Resources.</summary>
+/// <summary>The old-style Menu with its Button2 screens from Resources.</summary>
 public class OldMenuTests
 {
 	static T Find<T>() where T : Object => (T)Object.FindObjectOfType(typeof(T));
