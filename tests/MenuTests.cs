@@ -6,7 +6,7 @@ using UnityEngine.SocialPlatforms;
 using Xunit;
 
 /// <summary>The new-style menu "iPad_Menu", the achievements and the game services.</summary>
-public class MenuJobsTests
+public class MenuTests
 {
 	static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	static GameObject Obj(string name) => Program.Find(name, 0);

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Start-up, the debug GUIs, FingerGod's routing and the scene dressing.</summary>
-public class AppJobsTests
+public class AppTests
 {
 	[Fact]
 	public void StartUpPicksTheDeviceSuffixAndGoesOnToTheMenuKeepingTheAchievements()

@@ -8,7 +8,7 @@ using Xunit;
 using A = ActionBar.actions;
 
 /// <summary>The game scene "iPad_Game" played through its objects, and the rules they rest on.</summary>
-public class GameJobsTests
+public class GameTests
 {
 	static Game G => Game.instance;
 
