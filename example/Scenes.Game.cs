@@ -27,8 +27,7 @@ public static partial class Scenes
 				Host.RegisterResource(folder + "Plane" + PLANES[k], () => Plane("Plane" + PLANES[k], PLANE_SIZES[k], PLANES[k] == "H"));
 			}
 			foreach (string name in VEHICLES) {
-				string n = name;
-				Host.RegisterResource(folder + n, () => n.StartsWith("Cargo") ? Train(n) : n == "DeIcer" ? DeIcer() : Car(n, null).gameObject);
+				Host.RegisterResource(folder + name, () => name.StartsWith("Cargo") ? Train(name) : name == "DeIcer" ? DeIcer() : Car(name, null).gameObject);
 			}
 		}
 	}
