@@ -13,17 +13,17 @@ public class LibraryTests
 		var ws = new WorldSpace(new HexSpace(new IRect(new IPoint2(0, 0), new IPoint2(4, 4)), false), 1.5F);
 		var ws2 = new WorldSpace2D(new HexSpace(new IRect(new IPoint2(2, 3), new IPoint2(4, 4)), false), 2F, new Vector2(10, -5));
 		foreach (var c in Cells) {
-			Vector3 w; IPoint2 i; Vector2 off;
+			Vector3 w; IPoint2 cell; Vector2 off;
 			ws.cellCenter2World(c, out w);
-			Assert.True(ws.world2Cell2D(w.ToXZ(), out i, out off, true));
-			Assert.Equal(c, i);
+			Assert.True(ws.world2Cell2D(w.ToXZ(), out cell, out off, true));
+			Assert.Equal(c, cell);
 			Assert.True((off - new Vector2(0.75F, 0.8660254F)).magnitude < 1e-4F);
 
 			var c2 = c + new IPoint2(2, 3);
 			Vector2 w2;
 			ws2.cellCenter2World(c2, out w2);
-			Assert.True(ws2.world2Cell(w2, out i, out off));
-			Assert.Equal(c2, i);
+			Assert.True(ws2.world2Cell(w2, out cell, out off));
+			Assert.Equal(c2, cell);
 			Assert.True((off - new Vector2(1F, 1.1547005F)).magnitude < 1e-4F);
 		}
 	}
@@ -34,16 +34,16 @@ public class LibraryTests
 		// Cell (1,0)'s upper-left edge runs from (1, 0.866) to (1.5, 1.155); both points lie in
 		// its bounding box, the upper one is across the edge, in odd-row cell (0,1).
 		var ws = new WorldSpace(new HexSpace(new IRect(new IPoint2(0, 0), new IPoint2(4, 4)), false), 1F);
-		IPoint2 i;
-		ws.world2Cell2D(new Vector2(1.1F, 0.9F), out i);
-		Assert.Equal(new IPoint2(1, 0), i);
-		ws.world2Cell2D(new Vector2(1.1F, 0.95F), out i);
-		Assert.Equal(new IPoint2(0, 1), i);
+		IPoint2 cell;
+		ws.world2Cell2D(new Vector2(1.1F, 0.9F), out cell);
+		Assert.Equal(new IPoint2(1, 0), cell);
+		ws.world2Cell2D(new Vector2(1.1F, 0.95F), out cell);
+		Assert.Equal(new IPoint2(0, 1), cell);
 		var ws2 = new WorldSpace2D(new HexSpace(new IRect(new IPoint2(0, 0), new IPoint2(4, 4)), false), 2F, new Vector2(-3, 1));
-		ws2.world2Cell(new Vector2(-3 + 2.2F, 1 + 1.8F), out i);
-		Assert.Equal(new IPoint2(1, 0), i);
-		ws2.world2Cell(new Vector2(-3 + 2.2F, 1 + 1.9F), out i);
-		Assert.Equal(new IPoint2(0, 1), i);
+		ws2.world2Cell(new Vector2(-3 + 2.2F, 1 + 1.8F), out cell);
+		Assert.Equal(new IPoint2(1, 0), cell);
+		ws2.world2Cell(new Vector2(-3 + 2.2F, 1 + 1.9F), out cell);
+		Assert.Equal(new IPoint2(0, 1), cell);
 	}
 
 	[Fact]
@@ -52,14 +52,14 @@ public class LibraryTests
 		var rect = new IRect(new IPoint2(0, 0), new IPoint2(4, 3));
 		var ws = new WorldSpace(new HexSpace(rect, true), 1F);
 		var p = new Vector2(4.5F, 0.6F);
-		IPoint2 i; Vector2 off;
-		Assert.True(ws.world2Cell2D(p, out i));
-		Assert.Equal(new IPoint2(0, 0), i);
-		Assert.True(ws.world2Cell2D(p, out i, out off, false));
-		Assert.Equal(new IPoint2(4, 0), i);
-		Assert.True(ws.world2Cell2D(new Vector2(-0.2F, 1.5F), out i));
-		Assert.Equal(new IPoint2(3, 1), i);
-		Assert.False(new WorldSpace(new HexSpace(rect, false), 1F).world2Cell2D(p, out i));
+		IPoint2 cell; Vector2 off;
+		Assert.True(ws.world2Cell2D(p, out cell));
+		Assert.Equal(new IPoint2(0, 0), cell);
+		Assert.True(ws.world2Cell2D(p, out cell, out off, false));
+		Assert.Equal(new IPoint2(4, 0), cell);
+		Assert.True(ws.world2Cell2D(new Vector2(-0.2F, 1.5F), out cell));
+		Assert.Equal(new IPoint2(3, 1), cell);
+		Assert.False(new WorldSpace(new HexSpace(rect, false), 1F).world2Cell2D(p, out cell));
 	}
 
 	[Fact]
