@@ -151,14 +151,14 @@ public static partial class Scenes
 	static void BuildSettings(UILayer screen)
 	{
 		var t = screen.transform;
-		var s = screen.gameObject.AddComponent<NewSettinsMenu>();
-		s.audioSource = screen.gameObject.AddComponent<AudioSource>();
-		s.audioSource.clip = Make.Clip("MenuMusic");
-		s.musicToggle = Toggle("Music", t, 200);
-		s.ambientToggle = Toggle("Ambient", t, 140);
-		s.fXToggle = Toggle("FX", t, 80);
-		s.soundsToggle = Toggle("Sounds", t, 20);
-		language = s.languageToggle = Toggle("Language", t, -40, "English", "Русский");
+		var settings = screen.gameObject.AddComponent<NewSettinsMenu>();
+		settings.audioSource = screen.gameObject.AddComponent<AudioSource>();
+		settings.audioSource.clip = Make.Clip("MenuMusic");
+		settings.musicToggle = Toggle("Music", t, 200);
+		settings.ambientToggle = Toggle("Ambient", t, 140);
+		settings.fXToggle = Toggle("FX", t, 80);
+		settings.soundsToggle = Toggle("Sounds", t, 20);
+		language = settings.languageToggle = Toggle("Language", t, -40, "English", "Русский");
 		language.tag = "LocalizationToggle";
 		Localized(Make.Text("LanguageLabel", t, new Vector3(-220, -40, 0), ""), "Language", "Язык");
 		var title = Make.Text("SettingsTitle", t, new Vector3(0, 270, 0), "").gameObject.AddComponent<UITextRenderer>();
@@ -166,12 +166,12 @@ public static partial class Scenes
 		Make.Text("VolumeLabel", t, new Vector3(-220, -120, 0), "Volume");
 		// The bar's pivot is its left edge (uvAnchor 0): the slider's handle runs right from it as the volume grows.
 		var bar = Make.Quad("VolumeBar", t, new Vector3(-150, -120, 0));
-		s.progressBar = bar.AddComponent<UIProgressBar>();
+		settings.progressBar = bar.AddComponent<UIProgressBar>();
 		bar.AddComponent<MutablePlaneEditor>().size = new Vector2(300, 20);
-		s.volumeSlider = Make.Quad("VolumeSlider", t, new Vector3(-150, -120, 0)).AddComponent<UISlider>();
-		s.volumeSlider.progressBar = s.progressBar;
-		s.volumeSlider.size = new Vector2(40, 40);
-		s.volumeSlider.depth = 2;
+		settings.volumeSlider = Make.Quad("VolumeSlider", t, new Vector3(-150, -120, 0)).AddComponent<UISlider>();
+		settings.volumeSlider.progressBar = settings.progressBar;
+		settings.volumeSlider.size = new Vector2(40, 40);
+		settings.volumeSlider.depth = 2;
 	}
 
 	static ToggleElement Toggle(string name, Transform parent, float y, string off = "off", string on = "on")
