@@ -98,7 +98,7 @@ public class Settings : MonoBehaviour
 	private void OnVolumeChange(float volume)
 	{
 		Game.volume = volume;
-		base.transform.root.GetComponent<AudioSource>().volume = volume;
+		transform.root.GetComponent<AudioSource>().volume = volume;
 		PlayerPrefs.SetFloat("Volume", volume);
 	}
 

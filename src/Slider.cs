@@ -40,7 +40,7 @@ public class Slider : MonoBehaviour
 	{
 		// Update and SetValue call the meter unconditionally, so a Meter must exist among the
 		// children.
-		sliderMeter = base.gameObject.GetComponentInChildren<Meter>();
+		sliderMeter = gameObject.GetComponentInChildren<Meter>();
 		if (orientation == Orientation.Horizontal)
 		{
 			// minPosition always holds the smaller coordinate on the active axis. Mathf.Clamp in
