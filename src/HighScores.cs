@@ -52,7 +52,7 @@ public class HighScores : MonoBehaviour
         // A longest game of zero shows "00:00" in green, like the padding digits.
         if (Stats.longestGame == 0)
         {
-            longestGameText.GetComponent<Renderer>().material = greenMaterial;
+            this.longestGameText.GetComponent<Renderer>().material = this.greenMaterial;
         }
     }
 

@@ -49,15 +49,15 @@ internal class ttPingPongRotate : MonoBehaviour
             case Axis.axisX:
                 // X maps to Vector3.left, so positive angles turn the opposite way to a
                 // Vector3.right axis.
-                _axis = Vector3.left;
+                this._axis = Vector3.left;
                 break;
 
             case Axis.axisY:
-                _axis = Vector3.up;
+                this._axis = Vector3.up;
                 break;
 
             case Axis.axisZ:
-                _axis = Vector3.forward;
+                this._axis = Vector3.forward;
                 break;
 
 
@@ -75,15 +75,15 @@ internal class ttPingPongRotate : MonoBehaviour
         // swing and start rotation; a speed of 0 never starts.
         if (_speed == 0f)
         {
-            _startRotation = transform.localRotation;
-            _speed = speed;
-            _angle = 0f;
-            _dir = 1f;
+            this._startRotation = transform.localRotation;
+            this._speed = speed;
+            this._angle = 0f;
+            this._dir = 1f;
             // Total swing, e.g. angleRange 30 and angleRangeRandom 10 give 25 to 35 degrees.
-            _angleMax = angleRange + UnityEngine.Random.Range(-angleRangeRandom * 0.5f, angleRangeRandom * 0.5f);
+            this._angleMax = angleRange + UnityEngine.Random.Range(-angleRangeRandom * 0.5f, angleRangeRandom * 0.5f);
             if (randomStart)
             {
-                _angle = UnityEngine.Random.Range(-_angleMax * 0.5f, _angleMax * 0.5f);
+                this._angle = UnityEngine.Random.Range(-_angleMax * 0.5f, _angleMax * 0.5f);
                 transform.localRotation = _startRotation * Quaternion.AngleAxis(_angle, _axis);
             }
         }
@@ -91,7 +91,7 @@ internal class ttPingPongRotate : MonoBehaviour
 
     public void stop()
     {
-        _speed = 0f;
+        this._speed = 0f;
     }
 
     private void Update()
@@ -107,7 +107,7 @@ internal class ttPingPongRotate : MonoBehaviour
 
         // Degrees advance by speed times 2π per second, e.g. speed 1 moves about 6.28 degrees a
         // second.
-        _angle += angleSpeed * (2 * Mathf.PI) * deltaTime;
+        this._angle += angleSpeed * (2 * Mathf.PI) * deltaTime;
 
         if (angleSpeed > 0f)
         {
@@ -115,8 +115,8 @@ internal class ttPingPongRotate : MonoBehaviour
             if (_angle >= _angleMax * 0.5f)
             {
                 transform.localRotation = _startRotation * Quaternion.AngleAxis(_angleMax * 0.5f, _axis);
-                _dir = -1f;
-                _angle = _angleMax * 0.5f;
+                this._dir = -1f;
+                this._angle = _angleMax * 0.5f;
             }
         }
         else
@@ -124,8 +124,8 @@ internal class ttPingPongRotate : MonoBehaviour
             if (_angle <= -_angleMax * 0.5f)
             {
                 transform.localRotation = _startRotation * Quaternion.AngleAxis(-_angleMax * 0.5f, _axis);
-                _dir = 1f;
-                _angle = -_angleMax * 0.5f;
+                this._dir = 1f;
+                this._angle = -_angleMax * 0.5f;
             }
         }
 
